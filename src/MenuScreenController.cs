@@ -776,7 +776,7 @@ public class MenuScreenController : SceneController
 
     /// <summary>
     /// If registration fails while online, the manual name overlay is queued for the next daily
-    /// start instead of opening now. Offline, services still start so that local cards and
+    /// start instead of opening now. Services start either way, so that local cards and
     /// achievements work.
     /// </summary>
     public void SocialRegisterFailed()
@@ -787,6 +787,7 @@ public class MenuScreenController : SceneController
             startDailyGameBtnAnim.enabled = false;
             startDailyGameBtnImage.sprite = startDailyGameBtnDoneSprite;
             openManualUserOverlay = true;
+            InitServices();
         }
         else
         {
@@ -1473,7 +1474,7 @@ public class MenuScreenController : SceneController
             CardsService.Init(new UserInfo(-1, null, UserInfo.LoginMode.Manual, null, false), false);
 
         }
-        ApplicationModel.CurrentGameMode = GameMode.Normal;
+        ApplicationModel.CurrentGameMode = GameMode.NormalRun;
         Application.LoadLevelAsync(1);
 
     }

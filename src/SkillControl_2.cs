@@ -89,7 +89,7 @@ public class SkillControl_2 : TimedItem {
 			// disableTime must be set before Stop starts, because Stop reads it when it begins
 			// waiting.
 			disableTime = 4;
-			StartCoroutine(Stop());
+			StartCoroutine("Stop");
 			GameObject prefa = Instantiate(windows);
 			prefa.GetComponent<ItemPickup>().itemIcon.sprite = image;
 			prefa.GetComponent<ItemPickup>().itemName.text = "超能激光";

@@ -1,0 +1,5 @@
+/// <summary>
+/// GameController keeps an instance of this; nothing of it is used.
+/// </summary>
+public class EncryptionUtil {
+}

@@ -1,0 +1,9 @@
+public enum GamePhase {
+	TauntScene,
+	PreTauntScene,
+	PostTauntScene,
+	Playing,
+	Pause,
+	DeathScene,
+	FinalBossOutro
+}

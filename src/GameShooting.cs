@@ -1,0 +1,4 @@
+public enum GameShooting {
+	Start,
+	Stop
+}

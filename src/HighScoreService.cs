@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// High scores: the local ones in PlayerPrefs, the "general" and "daily" lists on the game's
+/// server. Server answers come in the next frame; success is false when the server is not
+/// reachable.
+/// </summary>
+public class HighScoreService
+{
+    private const string LocalScoresKey = "LocalHighScores";
+
+    private static HighScoreService instance;
+    public static HighScoreService Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new HighScoreService();
+            }
+            return instance;
+        }
+    }
+
+    /// <summary>
+    /// Keeps the best GeneralConfig.MaxLocalScores scores, as a comma list under one key.
+    /// </summary>
+    public void AddLocalScore(int score)
+    {
+        List<int> scores = GetLocalHighScores();
+        scores.Add(score);
+        scores.Sort((a, b) => b.CompareTo(a));
+        if (scores.Count > GeneralConfig.MaxLocalScores)
+        {
+            scores.RemoveRange(GeneralConfig.MaxLocalScores, scores.Count - GeneralConfig.MaxLocalScores);
+        }
+        PlayerPrefs.SetString(LocalScoresKey, string.Join(",", scores));
+    }
+
+    public List<int> GetLocalHighScores()
+    {
+        List<int> scores = new List<int>();
+        string saved = PlayerPrefs.GetString(LocalScoresKey);
+        if (string.IsNullOrEmpty(saved))
+        {
+            return scores;
+        }
+        string[] parts = saved.Split(',');
+        for (int i = 0; i < parts.Length; i++)
+        {
+            int score;
+            if (int.TryParse(parts[i], out score))
+            {
+                scores.Add(score);
+            }
+        }
+        return scores;
+    }
+
+    /// <summary>
+    /// One page (from 1) of the list named by mode ("general" or "daily"), highest first. A page
+    /// past the end comes back empty.
+    /// </summary>
+    public void GetHighScore(string mode, int page, Action<bool, List<ScoreData>> callback)
+    {
+        EngineHost.NextFrame(delegate
+        {
+            if (!GameServer.HealthCheck())
+            {
+                callback(false, new List<ScoreData>());
+                return;
+            }
+            callback(true, ToScoreData(GameServer.GetScores(mode, page, GeneralConfig.HighScorePageSize)));
+        });
+    }
+
+    /// <summary>
+    /// Like GetHighScore, but only the player and his friends. Social users are stored on the
+    /// server under their social ID, which is the friend's id.
+    /// </summary>
+    public void GetFriendsHighScore(string userName, UserInfo.LoginMode loginMode, IUserProfile[] friends, string mode, int page, Action<bool, List<ScoreData>> callback)
+    {
+        List<string> userNames = new List<string>();
+        if (!string.IsNullOrEmpty(userName))
+        {
+            userNames.Add(userName);
+        }
+        if (friends != null)
+        {
+            for (int i = 0; i < friends.Length; i++)
+            {
+                userNames.Add(friends[i].id);
+            }
+        }
+        EngineHost.NextFrame(delegate
+        {
+            if (!GameServer.HealthCheck())
+            {
+                callback(false, new List<ScoreData>());
+                return;
+            }
+            callback(true, ToScoreData(GameServer.GetScores(mode, page, GeneralConfig.HighScorePageSize, userNames)));
+        });
+    }
+
+    /// <summary>
+    /// Submits a run's score to the daily and the general list. Fails without a server user.
+    /// </summary>
+    public void AddScore(int userId, int score, Action<bool> callback)
+    {
+        EngineHost.NextFrame(delegate
+        {
+            if (userId < 1 || !GameServer.HealthCheck())
+            {
+                Debug.Log("HighScoreService -> AddScore failed for user " + userId);
+                callback(false);
+                return;
+            }
+            GameServer.AddScore(userId, score, "daily");
+            GameServer.AddScore(userId, score, "general");
+            callback(true);
+        });
+    }
+
+    private static List<ScoreData> ToScoreData(List<ServerScore> scores)
+    {
+        List<ScoreData> result = new List<ScoreData>();
+        for (int i = 0; i < scores.Count; i++)
+        {
+            result.Add(new ScoreData { UserID = scores[i].UserId, Alias = scores[i].Alias ?? "", Points = scores[i].Points });
+        }
+        return result;
+    }
+}

@@ -1,0 +1,10 @@
+// Stands in for UnityEngine.WWW: no request is made; the game only yields on one and reads the result.
+namespace UnityEngine
+{
+    public class WWW
+    {
+        public string error { get; set; }
+        public string text { get; set; }
+        public bool isDone { get; set; } = true;
+    }
+}
