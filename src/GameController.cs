@@ -966,8 +966,8 @@ public class GameController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The counter is compared before the text is shown, so the final call goes one index past the
-	/// list and relies on handleTauntSceneText to index it.
+	/// The counter is compared before the text is shown, so the call past the last text closes the
+	/// taunt scene and restarts time instead of showing a text.
 	/// </summary>
 	public void HandleNextTauntSceneText() {
 		
@@ -979,6 +979,7 @@ public class GameController : MonoBehaviour {
         print("销毁："+ this.tauntSceneGO);
 			this.tauntSceneGO = null;
 			Time.timeScale = 1;
+			return;
 		} else {
             print("不等");
         }
