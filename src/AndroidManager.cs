@@ -634,7 +634,7 @@ public class AndroidManager : MonoBehaviour {
                         Debug.Log("a");
                         StaticData.VIPjiage = string.Empty;
                         Debug.Log("b");
-                        PlayerPrefs.SetInt("GetDayTime", menuScreenController.time.Day);
+                        PlayerPrefs.SetInt("GetDayTime", System.DateTime.Now.Day);
                         Debug.Log("d");
                         VIPButtonText.text = "已购买";
                         PlayerPrefs.SetInt("BuyVIPnum", 222); //确定购买

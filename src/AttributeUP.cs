@@ -214,6 +214,7 @@ public class AttributeUP : MonoBehaviour {
             StaticData.jifeidian = string.Empty;
             StaticData.YiJianManJi = false;
             StaticData.All[11] = false;
+            StaticData.quanju = false;
             Umeng.GA.Pay(30, Umeng.GA.PaySource.dianxin,"oneClick", 1, 0);
         }
     }

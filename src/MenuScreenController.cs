@@ -2116,9 +2116,9 @@ public class MenuScreenController : SceneController
         yield return new WaitForSeconds(1f);
         BG.SetActive(false); //遮挡布
 
-        // Day one has no dayTime check. With everyDay at 0, the offer appears on every launch
-        // until it is claimed, including right after a day-seven claim has reset the counter to 0.
-        if (PlayerPrefs.GetInt("everyDay") == 0)//第一天;
+        // With everyDay at 0, the offer appears on every launch until it is claimed, but not on the
+        // day a day-seven claim has reset the counter to 0. A fresh save has no dayTime (0).
+        if (PlayerPrefs.GetInt("everyDay") == 0 && PlayerPrefs.GetInt("dayTime") != time.Day)//第一天;
         {
             isOneDay = true;
             TodayImageActive();
