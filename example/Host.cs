@@ -43,15 +43,17 @@ public static class Host
         EngineHost.Step();
     }
 
-    /// <summary>Types into an input field, or sets a slider or toggle.</summary>
+    /// <summary>Types into an input field, or sets a slider, scrollbar or toggle.</summary>
     public static void Set(string objectName, string value)
     {
         GameObject go = Find(objectName);
         InputField input = go.GetComponent<InputField>();
         Slider slider = go.GetComponent<Slider>();
         Toggle toggle = go.GetComponent<Toggle>();
+        Scrollbar scrollbar = go.GetComponent<Scrollbar>();
         if (input != null) input.text = value;
         else if (slider != null) slider.value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+        else if (scrollbar != null) scrollbar.value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         else if (toggle != null) toggle.isOn = value == "on" || value == "true";
         else throw new ArgumentException(objectName + " takes no value");
         EngineHost.Step();

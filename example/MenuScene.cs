@@ -21,6 +21,12 @@ public static class MenuScene
         msc.unicornSpeechBubble.gameObject.AddComponent<Animator>();
         msc.cardsTable.AddComponent<GridLayoutGroup>();
         msc.cardDetailsPanel.gameObject.AddComponent<Button>();
+        // The high score row, the card views and the card details panel (hidden until a card is tapped).
+        Inspector.Script<HighScoreRow>(msc.highScoreRowPrefab, "highlight");
+        msc.cardPrefab.AddComponent<CardUIController>().cardName = Inspector.Add<Text>("cardName", msc.cardPrefab.transform);
+        Inspector.Add<Text>("unknownCard", msc.unknownCardPrefab.transform).text = "?";
+        Inspector.Script<CardDetailsController>(msc.cardDetailsPanel.gameObject);
+        msc.cardDetailsPanel.gameObject.SetActive(false);
         msc.highScoreScrollRect.verticalScrollbar = Inspector.Add<Scrollbar>("verticalScrollbar", msc.highScoreScrollRect.transform);
         msc.getGift.gameObject.AddComponent<IconButton>();
         msc.everyday = msc.everyDayGiftContainer;
@@ -31,7 +37,7 @@ public static class MenuScene
             "tackImage", "scoreImage", "changeImage");
         attributes.shop = msc.startGameContainer;
         attributes.shopPanel = msc.startGamePanel;
-        Inspector.Add<Text>("introduce", attributes.info.transform);
+        attributes.introduce.transform.SetParent(attributes.info.transform, false);
         Inspector.Script<LevelUP>(msc.infoContainer).level = attributes.level;
         var props = Inspector.Script<StartGameBuyProps>(msc.actionContainer, "tips");
         props.shop = msc.startGameContainer;
@@ -48,6 +54,18 @@ public static class MenuScene
         android.VIPButton = msc.VIPButton;
         android.VIPButtonText = msc.VIPButtonText;
         android.oneClick = attributes.oneClick;
+        // The bridge's upgrade fields are the upgrades panel's own objects.
+        android.Level = attributes.level;
+        android.introduce = attributes.introduce;
+        android.button_1 = System.Array.ConvertAll(attributes.button_1, b => b.gameObject);
+        android.btnText = System.Array.ConvertAll(attributes.btnText, t => t.gameObject);
+        android.weaponImage = attributes.weaponImage;
+        android.bloodImage = attributes.bloodImage;
+        android.skillImage = attributes.skillImage;
+        android.tackImage = attributes.tackImage;
+        android.scoreImage = attributes.scoreImage;
+        android.changeImage = attributes.changeImage;
+        android.coinImage = attributes.coinImage;
         android.vipTiShi = Inspector.Add<Text>("vipTiShi", msc.vipGiftContainer.transform).gameObject;
         android.vipJiaGeTiShi = Inspector.Add<Text>("vipJiaGeTiShi", msc.vipGiftContainer.transform).gameObject;
         Inspector.Fill(android);
