@@ -103,9 +103,9 @@ public class HeroHealth : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Brings the hero back alive with full health, shooting again. health and maxHealth are the
-	/// least the hero comes back with (MaxHealth is raised to maxHealth if lower); invulnerable is
-	/// seconds without damage, after which the gloriole is hidden. The caller sets the game phase.
+	/// Brings the hero back alive with full health, shooting again, the game playing. health and
+	/// maxHealth are the least the hero comes back with (MaxHealth is raised to maxHealth if lower);
+	/// invulnerable is seconds without damage, after which the gloriole is hidden.
 	/// </summary>
 	public void Revive(float health, float maxHealth, float invulnerable) {
 		StopCoroutine("HideGloriole");

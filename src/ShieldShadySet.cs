@@ -112,8 +112,10 @@ public class ShieldShadySet : MonoBehaviour {
             {
                 Destroy(shieldList[i]);
             }
-            // After 6 s the shield is destroyed and isShieldShow is cleared.
-            StartCoroutine(WatingPause());
+            // After 6 s the shield is destroyed and isShieldShow is cleared; an earlier use's timer is
+            // stopped first, so it cannot end this one early.
+            StopCoroutine("WatingPause");
+            StartCoroutine("WatingPause");
 
             Umeng.GA.Use("colorShield", 1, 0);
         }

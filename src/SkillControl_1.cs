@@ -82,6 +82,7 @@ public class SkillControl_1 : TimedItem {
 			prefa.GetComponent<ItemPickup>().itemIcon.sprite = image;
 			prefa.GetComponent<ItemPickup>().itemName.text = "超级闪电链";
 			prefa.GetComponent<ItemPickup>().itemText.text = "特斯拉将以你为荣";
+			StopCoroutine("ChainLightningStop");
 			StartCoroutine("ChainLightningStop");
 			Umeng.GA.Use("useChain", 1, 0);
 		}

@@ -89,6 +89,7 @@ public class SkillControl_2 : TimedItem {
 			// disableTime must be set before Stop starts, because Stop reads it when it begins
 			// waiting.
 			disableTime = 4;
+			StopCoroutine("Stop");
 			StartCoroutine("Stop");
 			GameObject prefa = Instantiate(windows);
 			prefa.GetComponent<ItemPickup>().itemIcon.sprite = image;
