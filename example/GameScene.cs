@@ -12,6 +12,7 @@ public static class GameScene
         Inspector.Add<Camera>("Main Camera").tag = "MainCamera";
 
         var heroGO = new GameObject("Hero");
+        heroGO.transform.position = new Vector3(0f, -1.5f, 0f); // at the bottom, below the food the props lay out
         heroGO.AddComponent<Animator>();
         Inspector.Script<HeroController>(heroGO);
         Inspector.Script<HeroHealth>(heroGO, "gloriole");
@@ -34,23 +35,24 @@ public static class GameScene
             "onceTips", "guide", "_shop", "staticBackground" });
         Inspector.Add<Text>("rampageText", gc.rampageContainer.transform);
         gc.rampageContainer.SetActive(false);
+        gc.unicornBubble.transform.SetParent(gc.unicornBubbleContainer.transform, false);
+        gc.unicornBubbleTxt.transform.SetParent(gc.unicornBubble.transform, false);
         Inspector.Script<GoldActive>(controllerGO);
 
-        // The panels the skills open and close, shared by the three buttons.
+        // The panels the skills open and close, shared by the three buttons; their CloseShop closes the CZLB panel.
         var czlb = new GameObject("CZLB"); czlb.SetActive(false);
         var pauseUI = new GameObject("PauseUI");
-        var shop = new GameObject("shop"); shop.SetActive(false);
         var info = new GameObject("Info_1"); info.SetActive(false);
 
         var chain = SkillButton<SkillControl_1>("Skill_1", "Image_1", "Text_1");
-        chain.CZLB = czlb; chain.PauseUI = pauseUI; chain.shop = shop; chain.Info_1 = info; chain.hero = heroGO;
+        chain.CZLB = czlb; chain.PauseUI = pauseUI; chain.shop = czlb; chain.Info_1 = info; chain.hero = heroGO;
         chain.chainLength = 3; chain.lightnings = 1;
         chain.windows = PickupWindow();
         chain.lineRendererPrefab = Inspector.Prefab("LightningLine"); chain.lineRendererPrefab.AddComponent<LineRenderer>();
         Inspector.Fill(chain);
 
         var laser = SkillButton<SkillControl_2>("Skill_2", "skiilshady", "textnum");
-        laser.CZLB = czlb; laser.PauseUI = pauseUI; laser.shop = shop; laser.hero = heroGO;
+        laser.CZLB = czlb; laser.PauseUI = pauseUI; laser.shop = czlb; laser.hero = heroGO;
         laser.shootRate = 0.2f;
         laser.windows = chain.windows;
         laser.overlayPrefab = Inspector.Prefab("LaserOverlay");
@@ -59,7 +61,7 @@ public static class GameScene
         Inspector.Fill(laser);
 
         var shield = SkillButton<ShieldShadySet>("Shield", "shady", "number");
-        shield.CJLB = czlb; shield.PauseUI = pauseUI; shield.shop = shop; shield.hero = heroGO;
+        shield.CJLB = czlb; shield.PauseUI = pauseUI; shield.shop = czlb; shield.hero = heroGO;
         shield.windows = chain.windows;
         Inspector.Fill(shield);
 
@@ -74,7 +76,7 @@ public static class GameScene
         Inspector.Script<UIexit>(new GameObject("UIexit"), "CZLB_jiemian");
 
         var android = new GameObject("AndroidManager").AddComponent<AndroidManager>();
-        android.FuHuo = rebornGO;
+        android.FuHuo = reborn.rebron;
         android.vipTiShi = Inspector.Add<Text>("vipTiShi", android.transform).gameObject;
         android.vipJiaGeTiShi = Inspector.Add<Text>("vipJiaGeTiShi", android.transform).gameObject;
         Inspector.Fill(android);

@@ -21,7 +21,7 @@ public class EnemyController : MonoBehaviour {
 	public GameObject shadowGO;
 
 	[Header ("Shooting")]
-	public float fireInterval = 1.5f;
+	public float fireInterval = 2.5f;
 	public float bulletSpeed = 1.5f;
 
 	[Header ("Movement")]
@@ -155,6 +155,9 @@ public class EnemyController : MonoBehaviour {
 		IsDead = true;
 		HideSpeechBubble();
 		DropLoot();
+		if (IsBoss) {
+			EnemyBullet.DestroyAll();
+		}
 
 		if (IsBoss && enemyConfig.IsFinalBoss) {
 			// The outro plays the death, counts the kill and recycles the boss.
