@@ -98,7 +98,7 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map, engine));
                 }
             }
