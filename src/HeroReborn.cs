@@ -72,13 +72,24 @@ public class HeroReborn : ResurrectItem
     }
     /// <summary>
     /// Does not consult ResurrectPossible. Restores timeScale first because iTween and
-    /// WaitForSeconds run on scaled time. ResurrectDone destroys the beam in the same call.
+    /// WaitForSeconds run on scaled time. The resurrect animation's end calls ResurrectDone.
     /// </summary>
     public void Rebron()
     {
         rebron.SetActive(false);
         Time.timeScale = 1;
         DyingDone();
-        ResurrectDone();
+    }
+
+    /// <summary>
+    /// The paid revive: flips quanju, and only the on transition sets All[12], which AndroidManager orders.
+    /// </summary>
+    public void TwoYuanRebronClick()
+    {
+        StaticData.quanju = !StaticData.quanju;
+        if (StaticData.quanju)
+        {
+            StaticData.All[12] = true;
+        }
     }
 }

@@ -39,6 +39,7 @@ public class ShieldShadySet : MonoBehaviour {
         num = transform.Find("number").GetComponent<Text>();
         btn = gameObject.GetComponent<Button>();
         shieldList = new List<GameObject>();
+        isShieldShow = false;
 	}
 	
 	void Update () {

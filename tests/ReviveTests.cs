@@ -17,8 +17,10 @@ public class ReviveTests
         Host.Wait(1.2f);
     }
 
+    /// <summary>Rebron raises the light beam over 2 s, waits 1 s, plays the resurrect animation and brings the hero back
+    /// at its end; the revive is spent, so a second death offers no panel.</summary>
     [Fact]
-    public void DeathOpensTheRevivePanelAndRebronBringsTheHeroBack()
+    public void DeathOpensTheRevivePanelAndRebronBringsTheHeroBackThroughTheLightBeam()
     {
         SkillTests.StartFight();
         Die();
@@ -27,30 +29,6 @@ public class ReviveTests
         Host.Send("Reborn", "Rebron");
         Assert.False(Scene.Active("rebron"));
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(Health.IsDead);
-        Assert.Equal(3f, Health.CurrentHealth);
-        Assert.Equal(Health.MaxHealth, Health.CurrentHealth);
-        Assert.Equal(GamePhase.Playing, GameController.Instance.CurrentGamePhase);
-        Assert.Equal(BGMusicHandler.RoomTrack, Music);
-        Assert.Equal(GameShooting.Start, HeroShoot.shoot);
-        Assert.True(Scene.Active("gloriole"));
-        Host.Wait(1.5f);
-        Assert.False(Scene.Active("gloriole"));
-    }
-
-    /// <summary>The free revive is spent by the first death; the item's own way back (DyingDone) raises the light beam over
-    /// 2 s, waits 1 s, plays the resurrect animation and brings the hero back at its end.</summary>
-    [Fact]
-    public void ASecondDeathOffersNoPanelAndDyingDoneRevivesThroughTheLightBeam()
-    {
-        SkillTests.StartFight();
-        Die();
-        Host.Send("Reborn", "Rebron");
-        Host.Wait(1.5f);
-        Die();
-        Assert.False(Scene.Active("rebron"));
-        Assert.Equal(1f, Time.timeScale);
-        Host.Send("Reborn", "DyingDone");
         Assert.Equal(BGMusicHandler.ResurrectTrack, Music);
         Transform beam = Scene.Get("LightBeam(Clone)").transform;
         Host.Wait(1f);
@@ -62,13 +40,22 @@ public class ReviveTests
         Assert.True(Health.IsDead);
         Host.Wait(1.1f);
         Assert.False(Health.IsDead);
-        Assert.Equal(Health.MaxHealth, Health.CurrentHealth);
         Assert.Null(Scene.Get("LightBeam(Clone)"));
-        Assert.Equal(BGMusicHandler.RoomTrack, Music);
+        Assert.Equal(3f, Health.CurrentHealth);
+        Assert.Equal(Health.MaxHealth, Health.CurrentHealth);
         Assert.Equal(GamePhase.Playing, GameController.Instance.CurrentGamePhase);
+        Assert.Equal(BGMusicHandler.RoomTrack, Music);
+        Assert.Equal(GameShooting.Start, HeroShoot.shoot);
+        Assert.True(Scene.Active("gloriole"));
+        Host.Wait(1.5f);
+        Assert.False(Scene.Active("gloriole"));
+        Die();
+        Assert.False(Scene.Active("rebron"));
+        Assert.Equal(1f, Time.timeScale);
     }
 
-    /// <summary>The panel's 2-yuan revive (AndroidManager DaoJu "2元复活"): only a paid answer brings the hero back.</summary>
+    /// <summary>The panel's 2-yuan revive orders price point 11 (AndroidManager DaoJu "2元复活"): only a paid answer brings
+    /// the hero back, an unpaid one clears the order's flags.</summary>
     [Theory]
     [InlineData("STATE_COMPLETE_OK", true)]
     [InlineData(AndroidActivity.Unpaid, false)]
@@ -76,10 +63,12 @@ public class ReviveTests
     {
         SkillTests.StartFight();
         Die();
-        StaticData.All[12] = true;
         AndroidActivity.Current.NextPaymentAnswer = answer;
+        Host.Send("Reborn", "TwoYuanRebronClick");
         Host.Wait(0.2f);
         Assert.Equal(11, AndroidActivity.Current.Orders[^1]);
+        Assert.False(StaticData.quanju);
+        Assert.False(StaticData.All[12]);
         Assert.Equal(!revived, Health.IsDead);
         Assert.Equal(!revived, Scene.Active("rebron"));
         Assert.Equal(revived ? 1f : 0f, Time.timeScale);

@@ -99,6 +99,22 @@ public class SkillTests
         Assert.True(health.CurrentHealth < before);
     }
 
+    [Fact]
+    public void AShieldUpWhenTheRunIsLeftIsGoneInTheNextRun()
+    {
+        StartFight();
+        Host.Send("Shield", "OnClick_1");
+        Host.Send("GameController", "ExitBtnClicked");
+        Host.Wait(1f);
+        Host.Send("MenuScreenController", "StartGameNormal");
+        Host.Wait(1f);
+        StartGameBuyProps.isShield = false;
+        HeroHealth health = HeroController.Instance.HeroHealth;
+        float before = health.CurrentHealth;
+        health.Hit(1f);
+        Assert.True(health.CurrentHealth < before);
+    }
+
     [Theory]
     [InlineData("Skill_1", "OnClick", "Text_1", "chainNumber", 3, "Skill_1")]
     [InlineData("Skill_2", "OnClick", "textnum", "movingSdlNumber", 18, "Skill_1")]
