@@ -196,6 +196,8 @@ public class AttributeUP : MonoBehaviour {
             // hold.
             StaticData.chainSkill *= 3f;
             StaticData.movingSDlSkill *= 3f;
+            StrengthenData.Instance.SaveChainSkillData(StaticData.chainSkill);
+            StrengthenData.Instance.SaveSkillData(StaticData.movingSDlSkill);
             StrengthenData.Instance.SaveAllDamageData(3f);
 
             StaticData.addScore = 1.5f;

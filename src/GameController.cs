@@ -1061,10 +1061,10 @@ public class GameController : MonoBehaviour {
 		
 		if(enemy.IsBoss) {
 			StartCoroutine(HandleBossKillAchievement(enemy.enemyConfig.name));
-			// The final boss of each six-level block has currentLevelNumber % 6 == 0, so the value
-			// passed in here is always 0.
+			// The final boss of each six-level block has currentLevelNumber % 6 == 0; the kill count
+			// is the number of blocks done.
 			if(currentLevelNumber % 6 == 0) {
-				StartCoroutine(HandleItemFinalBossAchievement(Mathf.FloorToInt(currentLevelNumber % 6f)));
+				StartCoroutine(HandleItemFinalBossAchievement(currentLevelNumber / 6));
 			}
 			if(enemy.enemyConfig.name == "BIRobin") {
 				StartCoroutine(HandleKilledPridalix());
@@ -1335,6 +1335,10 @@ public class GameController : MonoBehaviour {
 	
 	public void ExitBtnClicked() {
         StaticData.isQuik = true;
+        // The run's gold is added to the save, and handed on only once.
+        StaticData.otherGold += gold;
+        StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
+        gold = 0;
         if (ApplicationModel.CurrentGameMode == GameMode.NormalRun) {
             StartCoroutine(QuitNormalRun());
         } else {

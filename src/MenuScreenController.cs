@@ -905,6 +905,7 @@ public class MenuScreenController : SceneController
         if (rateMePopup)
         {
             Debug.Log("Rate me popup time!!!");
+            rateAppOverlay.SetActive(true);
         }
         else
         {
@@ -1223,8 +1224,8 @@ public class MenuScreenController : SceneController
 
     /// <summary>
     /// highScoreLoading is set first, so scroll events cannot start a second request while this one
-    /// waits two frames. page is advanced right after the request is issued, not in the callback. A
-    /// failed page is therefore skipped on the next scroll.
+    /// waits two frames. page is advanced in the callback when the page arrives, so a failed page
+    /// is asked again on the next scroll.
     /// </summary>
     IEnumerator StartLoadHighScore(string mode)
     {
@@ -1244,7 +1245,6 @@ public class MenuScreenController : SceneController
             else {
 				HighScoreService.Instance.GetHighScore(mode, page, LoadHighScoreCallback);
             }
-            page++;
         }
         else
         {
@@ -1262,6 +1262,7 @@ public class MenuScreenController : SceneController
     {
         if (success)
         {
+            page++;
             if (scores.Count > 0)
             {
                 for (int i = 0; i < scores.Count; i++)
@@ -1565,6 +1566,8 @@ public class MenuScreenController : SceneController
     {
         Debug.Log("开始竞赛模式");
         ApplicationModel.CurrentGameMode = GameMode.DailyRun;
+        // A daily run is played without props.
+        StartGameBuyProps.isScore = StartGameBuyProps.isRandom = StartGameBuyProps.isFright = StartGameBuyProps.isShield = false;
         Application.LoadLevelAsync(1);
     }
 
@@ -2222,9 +2225,9 @@ public class MenuScreenController : SceneController
             DayImageChange(isSixDay);
             PlayerPrefs.SetInt("dayTime", time.Day);
             PlayerPrefs.SetInt("everyDay", 6);
-            // This sets the stored count to 3 rather than adding to it. Because FrightProAction
-            // reads KingOfFrightNum with an offset of 25, 3 here means three uses.
-            PlayerPrefs.SetInt("KingOfFrightNum", 3);
+            // Adds three uses to the stored count; FrightProAction reads KingOfFrightNum with an
+            // offset of 25.
+            PlayerPrefs.SetInt("KingOfFrightNum", PlayerPrefs.GetInt("KingOfFrightNum") + 3);
         }
         if (isSevenDay)
         {
@@ -2290,7 +2293,6 @@ public class MenuScreenController : SceneController
     public void BuyVIPClick()
     {
 
-        StaticData.quanju = !StaticData.quanju;//全局激活开关;
         // The daily VIP bag is granted only when BuyVIPnum holds 222 and no grant has been made on
         // the current day-of-month. The day is taken from the time captured in GetEveryDayGife.
         if (PlayerPrefs.GetInt("BuyVIPnum") == 222 && PlayerPrefs.GetInt("GetDayTime") != time.Day)
@@ -2302,8 +2304,9 @@ public class MenuScreenController : SceneController
             StartGameBuyGiftBag();
             return;
         }//每天领取;
-        // This is reached only when the daily grant did not run. All[10] is set only while quanju
-        // is true after the flip above.
+        // This is reached only when the daily grant did not run, which leaves quanju as it was.
+        // All[10] is set only while quanju is true after the flip.
+        StaticData.quanju = !StaticData.quanju;//全局激活开关;
         if (StaticData.quanju) { StaticData.All[10] = true; Debug.Log("viplibao"); }//购买;
 
 

@@ -85,11 +85,12 @@ public class StartGameBuyProps : MonoBehaviour{
         if (StaticData.gold + StaticData.otherGold >= needGold[2])
         {
             StaticData.gold -= needGold[2];
-            // KingOfFrightNum is folded into the saved kingCount. For example, kingCount 2 and
-            // KingOfFrightNum 3 save 6.
+            // KingOfFrightNum is folded into the saved kingCount and then is 0. For example,
+            // kingCount 2 and KingOfFrightNum 3 save 6.
             int num = PlayerPrefs.GetInt("kingCount") + PlayerPrefs.GetInt("KingOfFrightNum") + 34;
             num++;
             PlayerPrefs.SetInt("kingCount", num - 34);
+            PlayerPrefs.SetInt("KingOfFrightNum", 0);
             kingNum.text = (num -34).ToString();
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
             Umeng.GA.Buy("kingOfFright", 1, needGold[2]);

@@ -100,8 +100,9 @@ public class BillingTests
             Assert.False(SaveFile.Interactable("button_1_" + i));
             Assert.Equal("满 级", Scene.Text("btnText_" + i));
         }
-        Assert.Equal(new[] { 1.5f, 800f, 3f, 3f, 1.5f }, new[] { PlayerPrefs.GetFloat("attackDamage"), PlayerPrefs.GetFloat("lifeBoold"),
-            PlayerPrefs.GetFloat("allSkillColdTime"), PlayerPrefs.GetFloat("allSkillDamge"), PlayerPrefs.GetFloat("addScore") });
+        Assert.Equal(new[] { 1.5f, 800f, 3f, 3f, 1.5f, 24f, 18f }, new[] { PlayerPrefs.GetFloat("attackDamage"), PlayerPrefs.GetFloat("lifeBoold"),
+            PlayerPrefs.GetFloat("allSkillColdTime"), PlayerPrefs.GetFloat("allSkillDamge"), PlayerPrefs.GetFloat("addScore"),
+            PlayerPrefs.GetFloat("chainSkill"), PlayerPrefs.GetFloat("movingSDlSkill") });
         Assert.False(SaveFile.Interactable("oneClick"));
         Assert.False(StaticData.YiJianManJi);
         Host.Send("MenuScreenController", "ShowStartGameContainer");

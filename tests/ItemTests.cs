@@ -97,6 +97,7 @@ public class ItemTests
         Assert.Equal("You did it!", Scene.Text("unicornBubbleTxt"));
         Host.Wait(25);
         Assert.Equal(1, Game.BossesKilled);
+        Assert.Contains("final_boss_1", AchievementsService.Instance.Reported);
         Assert.Equal(GamePhase.Playing, Game.CurrentGamePhase);
         Assert.False(Scene.Active("unicornBubbleContainer"));
         Assert.False(HeroController.Instance.IsIndestructable);

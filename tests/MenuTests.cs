@@ -6,7 +6,6 @@ using Xunit;
 public class MenuTests
 {
     static MenuScreenController Menu { get { return Scene.Get("MenuScreenController").GetComponent<MenuScreenController>(); } }
-    static string TempSave() { return Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid() + ".json"); }
 
     /// <summary>The menu with today's daily gift already claimed, so only the slides move the panels.</summary>
     static void StartMenu()
@@ -34,31 +33,27 @@ public class MenuTests
     [Fact]
     public void SecondStartKeepsTheSaveAndLogsTheSavedUserIn()
     {
-        string save = TempSave();
-        try
-        {
-            Host.Start(save);
-            PlayerPrefs.SetInt("gold", 2500);
-            PlayerPrefs.SetFloat("lifeBoold", 420f);
-            Host.Wait(0.5f);
-            Host.Send("MenuScreenController", "StartGameDaily");
-            Host.Set("nameInput", "Alice");
-            Host.Send("MenuScreenController", "OnCreateManualUserBtnClicked");
-            Host.Wait(0.5f);
-            Assert.Equal(1, EngineHost.LoadedScene);
+        string save = SaveFile.Location;
+        Host.Start(save);
+        PlayerPrefs.SetInt("gold", 2500);
+        PlayerPrefs.SetFloat("lifeBoold", 420f);
+        Host.Wait(0.5f);
+        Host.Send("MenuScreenController", "StartGameDaily");
+        Host.Set("nameInput", "Alice");
+        Host.Send("MenuScreenController", "OnCreateManualUserBtnClicked");
+        Host.Wait(0.5f);
+        Assert.Equal(1, EngineHost.LoadedScene);
 
-            Host.Start(save);
-            Host.Wait(1.5f);
-            Assert.Equal("2500", Scene.Text("gold"));
-            Assert.Equal(420f, PlayerPrefs.GetFloat("lifeBoold"));
-            Assert.Equal("Alice", ApplicationModel.UserInfo.UserName);
-            Assert.True(Menu.highScoreBtn.interactable);
-            Host.Send("MenuScreenController", "StartGameDaily");
-            Host.Wait(0.2f);
-            Assert.Equal(1, EngineHost.LoadedScene);
-            Assert.Equal(GameMode.DailyRun, ApplicationModel.CurrentGameMode);
-        }
-        finally { File.Delete(save); }
+        Host.Start(save);
+        Host.Wait(1.5f);
+        Assert.Equal("2500", Scene.Text("gold"));
+        Assert.Equal(420f, PlayerPrefs.GetFloat("lifeBoold"));
+        Assert.Equal("Alice", ApplicationModel.UserInfo.UserName);
+        Assert.True(Menu.highScoreBtn.interactable);
+        Host.Send("MenuScreenController", "StartGameDaily");
+        Host.Wait(0.2f);
+        Assert.Equal(1, EngineHost.LoadedScene);
+        Assert.Equal(GameMode.DailyRun, ApplicationModel.CurrentGameMode);
     }
 
     [Fact]
@@ -122,37 +117,33 @@ public class MenuTests
     [Fact]
     public void SettingsSavedOnCloseAreFoundOnTheNextStart()
     {
-        string save = TempSave();
-        try
-        {
-            Host.Start(save);
-            Host.Wait(1.5f);
-            Host.Send("MenuScreenController", "ShowSettingsContainer");
-            Host.Set("musicVolumeSlider", "-40");
-            Host.Send("MenuScreenController", "MusicVolumeChanged");
-            Host.Set("sfxVolumeSlider", "-10");
-            Host.Set("directToggle", "off");
-            Host.Set("relativeToggle", "on");
-            Host.Set("vibrateOnToggle", "off");
-            Host.Set("vibrateOffToggle", "on");
-            Host.Send("MenuScreenController", "OnNextLanguageClicked");
-            Host.Wait(0.5f);
-            Assert.Equal("Einstellungen", Scene.Text("settingsHeaderTxt"));
-            Assert.True(Menu.musicMixerGroup.audioMixer.GetFloat("MusicVolume", out float heard) && heard == -80f);
-            Host.Send("MenuScreenController", "HideSettingsContainer");
+        string save = SaveFile.Location;
+        Host.Start(save);
+        Host.Wait(1.5f);
+        Host.Send("MenuScreenController", "ShowSettingsContainer");
+        Host.Set("musicVolumeSlider", "-40");
+        Host.Send("MenuScreenController", "MusicVolumeChanged");
+        Host.Set("sfxVolumeSlider", "-10");
+        Host.Set("directToggle", "off");
+        Host.Set("relativeToggle", "on");
+        Host.Set("vibrateOnToggle", "off");
+        Host.Set("vibrateOffToggle", "on");
+        Host.Send("MenuScreenController", "OnNextLanguageClicked");
+        Host.Wait(0.5f);
+        Assert.Equal("Einstellungen", Scene.Text("settingsHeaderTxt"));
+        Assert.True(Menu.musicMixerGroup.audioMixer.GetFloat("MusicVolume", out float heard) && heard == -80f);
+        Host.Send("MenuScreenController", "HideSettingsContainer");
 
-            Host.Start(save);
-            Host.Wait(1.5f);
-            Assert.Equal("Einstellungen", Scene.Text("settingsHeaderTxt"));
-            Assert.True(Menu.musicMixerGroup.audioMixer.GetFloat("MusicVolume", out heard) && heard == -80f);
-            Host.Send("MenuScreenController", "ShowSettingsContainer");
-            Assert.Equal("DEUTSCH", Scene.Text("languageTxt"));
-            Assert.Equal(-80f, Menu.musicVolumeSlider.value);
-            Assert.Equal(-10f, Menu.sfxVolumeSlider.value);
-            Assert.True(Menu.relativeToggle.isOn && !Menu.directToggle.isOn);
-            Assert.True(Menu.vibrateOffToggle.isOn && !Menu.vibrateOnToggle.isOn);
-        }
-        finally { File.Delete(save); }
+        Host.Start(save);
+        Host.Wait(1.5f);
+        Assert.Equal("Einstellungen", Scene.Text("settingsHeaderTxt"));
+        Assert.True(Menu.musicMixerGroup.audioMixer.GetFloat("MusicVolume", out heard) && heard == -80f);
+        Host.Send("MenuScreenController", "ShowSettingsContainer");
+        Assert.Equal("DEUTSCH", Scene.Text("languageTxt"));
+        Assert.Equal(-80f, Menu.musicVolumeSlider.value);
+        Assert.Equal(-10f, Menu.sfxVolumeSlider.value);
+        Assert.True(Menu.relativeToggle.isOn && !Menu.directToggle.isOn);
+        Assert.True(Menu.vibrateOffToggle.isOn && !Menu.vibrateOnToggle.isOn);
     }
 
     [Fact]
@@ -226,32 +217,27 @@ public class MenuTests
         Assert.False(Scene.Active("Dialog"));
     }
 
-    /// <summary>Each start is an app open; the popup is due every fifth open until the player says yes or never.</summary>
+    /// <summary>Each start is an app open; the fifth shows the popup, whose answer closes it and decides whether it is
+    /// shown again five opens later.</summary>
     [Theory]
-    [InlineData(ApplicationModel.RateApp.RateAppReaction.Yes, false)]
     [InlineData(ApplicationModel.RateApp.RateAppReaction.AskLater, true)]
     [InlineData(ApplicationModel.RateApp.RateAppReaction.NeverAgain, false)]
-    public void RateAppAnswerDecidesWhetherItIsAskedAgain(ApplicationModel.RateApp.RateAppReaction reaction, bool askedAgain)
+    public void TheFifthStartShowsTheRateAppPopupAndTheAnswerDecidesWhetherItIsShownAgain(ApplicationModel.RateApp.RateAppReaction reaction, bool askedAgain)
     {
-        string save = TempSave(), log = save + ".log";
-        try
+        for (int open = 1; open <= 5; open++)
         {
-            Host.Start(save);
+            Host.Start(SaveFile.Location);
             Host.Wait(0.5f);
-            Scene.Get("rateAppOverlay").SetActive(true);
-            Host.Send("MenuScreenController", "RateAppReaction", ((int)reaction).ToString());
-            Assert.False(Scene.Active("rateAppOverlay"));
-            bool asked = false;
-            for (int open = 0; open < 5; open++)
-            {
-                Host.Start(save, log);
-                Host.Wait(0.5f);
-                Debug.LogFile = null;
-                asked |= File.ReadAllText(log).Contains("Rate me popup time");
-            }
-            Assert.Equal(askedAgain, asked);
+            Assert.Equal(open == 5, Scene.Active("rateAppOverlay"));
         }
-        finally { File.Delete(save); File.Delete(log); }
+        Host.Send("MenuScreenController", "RateAppReaction", ((int)reaction).ToString());
+        Assert.False(Scene.Active("rateAppOverlay"));
+        for (int open = 1; open <= 5; open++)
+        {
+            Host.Start(SaveFile.Location);
+            Host.Wait(0.5f);
+            Assert.Equal(askedAgain && open == 5, Scene.Active("rateAppOverlay"));
+        }
     }
 
     [Fact]

@@ -23,6 +23,11 @@ static class RunSteps
     {
         Host.Start();
         Host.Wait(menuWait);
+        StartDailyFromMenu();
+    }
+
+    public static void StartDailyFromMenu()
+    {
         Host.Send("MenuScreenController", "StartGameDaily");
         Host.Set("nameInput", "Bob");
         Host.Send("MenuScreenController", "OnCreateManualUserBtnClicked");
@@ -180,11 +185,14 @@ public class RunTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void ExitReturnsToTheMenuSavingOrSubmittingTheScore(bool daily)
+    public void ExitReturnsToTheMenuSavingOrSubmittingTheScoreAndAddingTheRunsGold(bool daily)
     {
         if (daily) RunSteps.StartDaily(2); else RunSteps.StartNormal(() => PlayerPrefs.SetInt("scoreCount", 0));
         RunSteps.ClickThroughTaunt();
-        int total = Game.GetTotalScore();
+        RunSteps.KillAll();
+        Host.Wait(0.2f);
+        int total = Game.GetTotalScore(), gold = Game.score / 250;
+        Assert.True(gold > 0);
         Host.Send("GameController", "OnPauseBtnClicked");
         Host.Wait(0.2f);
         Host.Send("GameController", "ExitBtnClicked");
@@ -192,6 +200,8 @@ public class RunTests
         Assert.Equal(0, EngineHost.LoadedScene);
         Assert.Equal(daily ? new int[0] : new[] { total }, HighScoreService.Instance.GetLocalHighScores());
         Assert.Equal(daily ? new[] { total } : new int[0], GameServer.GetScores("daily", 1, 10).Select(s => s.Points));
+        Assert.Equal(gold, Scene.SavedGold);
+        Assert.Equal(gold.ToString(), Scene.Text("gold"));
     }
 
     [Fact]

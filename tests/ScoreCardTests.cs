@@ -5,23 +5,13 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs M11 and M12: the high score lists (local, and the server stand-in's pages) and the cards panel.</summary>
-public class ScoreCardTests : System.IDisposable
+public class ScoreCardTests
 {
-    /// <summary>The engine's data folder outlives a test; each test here gives the cards their own file.</summary>
-    readonly string dataPath = Application.persistentDataPath;
-    public void Dispose()
-    {
-        if (Application.persistentDataPath != dataPath) Directory.Delete(Application.persistentDataPath, true);
-        Application.persistentDataPath = dataPath;
-    }
-
-    static string NewDataFolder() { return Application.persistentDataPath = Directory.CreateTempSubdirectory("scorecard").FullName; }
-
     /// <summary>A fresh process whose save holds the manual user Ann (login registers her on the server stand-in as user 1),
     /// with its own empty card file.</summary>
     static void StartAsAnn()
     {
-        PlayerPrefs.FilePath = Path.Combine(NewDataFolder(), "prefs.json");
+        PlayerPrefs.FilePath = SaveFile.Location;
         PlayerPrefs.SetString("UserNameV1", "Ann");
         PlayerPrefs.SetString("LoginMode", "Manual");
         PlayerPrefs.SetString("Alias", "Ann");
@@ -166,8 +156,9 @@ public class ScoreCardTests : System.IDisposable
         Assert.Equal(new[] { "P3", "P2", "ANN", "P1" }, Column(r => r.aliasTxt));
     }
 
+    /// <summary>A page whose request fails is asked for again on the next scroll.</summary>
     [Fact]
-    public void ServerDownShowsNoRowsAndEndsTheLoading()
+    public void ServerDownShowsNoRowsEndsTheLoadingAndTheNextScrollAsksForThatPageAgain()
     {
         StartAsAnn();
         AddServerScores("general", 3, 1);
@@ -176,6 +167,9 @@ public class ScoreCardTests : System.IDisposable
         Host.Wait(2);
         Assert.Empty(Rows());
         Assert.False(Scene.Active("highScoreActivity"));
+        GameServer.Online = true;
+        Scroll();
+        Assert.Equal(new[] { "1", "2", "3" }, Column(r => r.rankTxt));
     }
 
     [Fact]
@@ -215,7 +209,7 @@ public class ScoreCardTests : System.IDisposable
     public void CardPickedUpInARunShowsAsFoundAndReportsItsAchievementUnlessManual(bool manual)
     {
         if (manual) StartAsAnn();
-        else { NewDataFolder(); Host.Start(); Host.Wait(2); }
+        else { Host.Start(); Host.Wait(2); }
         StartRun();
         Host.Set("itemIdInput", "c3");
         Host.Send("GameController", "SpawnItem");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,9 +8,12 @@ using Xunit;
 /// <summary>A save written as input: the first start writes the new save, the given ints go over it, then the game starts on it.</summary>
 static class SaveFile
 {
+    /// <summary>The test's save, in its data folder.</summary>
+    public static string Location { get { return Path.Combine(Application.persistentDataPath, "prefs.json"); } }
+
     public static string Start(params (string key, object value)[] prefs)
     {
-        string path = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid() + ".json");
+        string path = Location;
         Host.Start(path);
         foreach (var (key, value) in prefs)
             if (value is string text) PlayerPrefs.SetString(key, text); else PlayerPrefs.SetInt(key, (int)value);
@@ -98,15 +102,15 @@ public class ShopTests
     [Fact]
     public void EachPropBoughtRaisesItsCountAndTheGoldShownFollows()
     {
-        SaveFile.Start(("gold", 5000));
+        SaveFile.Start(("gold", 5000), ("KingOfFrightNum", 3));
         Host.Send("MenuScreenController", "ShowActionContainer");
         Host.Wait(1);
+        Assert.Equal("5", Scene.Text("kingNum"));
         foreach (string buy in new[] { "ScoreAddProp", "RadomFoodProp", "KingOfFightProp", "BodyArmorProp" })
             Host.Send("actionContainer", buy);
 
-        foreach (string count in new[] { "scoreCount", "randomCount", "kingCount", "armoredCount" })
-            Assert.Equal(3, PlayerPrefs.GetInt(count));
-        Assert.Equal(new[] { "3", "3", "3", "3" }, new[] { Scene.Text("scoreNum"), Scene.Text("randomFoodNum"), Scene.Text("kingNum"), Scene.Text("ArmoredNum") });
+        Assert.Equal(new[] { 3, 3, 6, 3, 0 }, new[] { "scoreCount", "randomCount", "kingCount", "armoredCount", "KingOfFrightNum" }.Select(PlayerPrefs.GetInt));
+        Assert.Equal(new[] { "3", "3", "6", "3" }, new[] { Scene.Text("scoreNum"), Scene.Text("randomFoodNum"), Scene.Text("kingNum"), Scene.Text("ArmoredNum") });
         Assert.Equal(500, Scene.SavedGold);
         Host.Send("MenuScreenController", "HideActionContainer");
         Host.Wait(1);
@@ -116,18 +120,18 @@ public class ShopTests
         Assert.Equal("500", Scene.Text("score"));
     }
 
-    /// Each day of the cycle pays its own reward; day seven starts the cycle again.
+    /// Each day of the cycle adds its own reward; day seven starts the cycle again.
     [Theory]
     [InlineData(0, "gold", 1000)]
     [InlineData(1, "shieldNumber", 12)]
     [InlineData(2, "chainNumber", 7)]
     [InlineData(3, "gold", 2000)]
     [InlineData(4, "movingSdlNumber", 22)]
-    [InlineData(5, "KingOfFrightNum", 3)]
+    [InlineData(5, "KingOfFrightNum", 5)]
     [InlineData(6, "gold", 4000)]
     public void TheDailyGiftPaysThatDaysReward(int day, string key, int value)
     {
-        SaveFile.Start(("everyDay", day), ("dayTime", 0));
+        SaveFile.Start(("everyDay", day), ("dayTime", 0), ("KingOfFrightNum", 2));
         Assert.True(Scene.Active("everyDayGiftContainer"));
         Host.Send("MenuScreenController", "GetEveryDayGifeClick");
 
@@ -169,6 +173,7 @@ public class ShopTests
         Assert.Equal("", Scene.Text("vipJiaGeTiShi"));
         Assert.Equal("领取", Scene.Text("VIPButtonText"));
         Host.Send("MenuScreenController", "BuyVIPClick");
+        Assert.False(StaticData.quanju);
         Assert.Equal("已领取", Scene.Text("VIPButtonText"));
         Assert.False(SaveFile.Interactable("VIPButton"));
         Assert.Equal(new[] { 5000, 13, 8, 23 }, new[] { Scene.SavedGold, PlayerPrefs.GetInt("shieldNumber"), PlayerPrefs.GetInt("chainNumber"), PlayerPrefs.GetInt("movingSdlNumber") });
@@ -211,13 +216,17 @@ public class ShopTests
     }
 
     [Fact]
-    public void ADailyRunStartsForAKnownUser()
+    public void ADailyRunAfterANormalRunIsPlayedWithoutProps()
     {
-        SaveFile.Start(("UserIDV1", 1), ("UserNameV1", "alice"), ("LoginMode", "Manual"));
-        Host.Send("MenuScreenController", "StartGameDaily");
+        Host.Start();
+        Host.Send("MenuScreenController", "StartGameNormal");
         Host.Wait(0.5f);
+        Host.Send("GameController", "ExitBtnClicked");
+        Host.Wait(0.5f);
+        RunSteps.StartDailyFromMenu();
 
-        Assert.Equal(1, EngineHost.LoadedScene);
         Assert.Equal(GameMode.DailyRun, ApplicationModel.CurrentGameMode);
+        Assert.False(StartGameBuyProps.isScore || StartGameBuyProps.isRandom || StartGameBuyProps.isFright || StartGameBuyProps.isShield);
+        Assert.Null(Scene.Get("p1"));
     }
 }
