@@ -38,7 +38,7 @@ public static class MenuScene
         attributes.shop = msc.startGameContainer;
         attributes.shopPanel = msc.startGamePanel;
         attributes.introduce.transform.SetParent(attributes.info.transform, false);
-        Inspector.Script<LevelUP>(msc.infoContainer).level = attributes.level;
+        msc.infoContainer.AddComponent<LevelUP>().level = attributes.level;
         var props = Inspector.Script<StartGameBuyProps>(msc.actionContainer, "tips");
         props.shop = msc.startGameContainer;
         props.shopPanel = msc.startGamePanel;

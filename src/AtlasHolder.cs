@@ -1,5 +1,5 @@
 /// <summary>
-/// Holds the sprite atlases; here there is no art to load, so loading only records that it happened.
+/// Holds the sprite atlases; here there is no art to load.
 /// </summary>
 public class AtlasHolder {
 
@@ -14,9 +14,6 @@ public class AtlasHolder {
 		}
 	}
 
-	public bool IsLoaded { get; private set; }
-
 	public void loadAllAtlanten() {
-		IsLoaded = true;
 	}
 }

@@ -8,7 +8,6 @@ public class BackendService
     {
         NoError,
         UserExists,
-        NoConnection,
-        UnknownError
+        NoConnection
     }
 }

@@ -44,9 +44,10 @@ public class EnemyController : MonoBehaviour {
 	/// </summary>
 	public float NextDamagePerSecondByItem { get; set; }
 
+	/// <summary>
+	/// The speech bubble's text while it is shown, else null.
+	/// </summary>
 	public string SpeechBubbleText { get; private set; }
-
-	public bool IsSpeechBubbleShown { get; private set; }
 
 	private Vector3 homePosition;
 	private float swayTime;
@@ -75,9 +76,6 @@ public class EnemyController : MonoBehaviour {
 		HideSpeechBubble();
 		if (minionSpriteChanger != null) {
 			minionSpriteChanger.IsBoss = config.IsBoss;
-		}
-		if (EnemyAnimator != null) {
-			EnemyAnimator.SetAlive();
 		}
 		if (shadowGO != null) {
 			shadowGO.SetActive(true);
@@ -155,9 +153,6 @@ public class EnemyController : MonoBehaviour {
 		IsDead = true;
 		HideSpeechBubble();
 		DropLoot();
-		if (IsBoss) {
-			EnemyBullet.DestroyAll();
-		}
 
 		if (IsBoss && enemyConfig.IsFinalBoss) {
 			// The outro plays the death, counts the kill and recycles the boss.
@@ -206,10 +201,9 @@ public class EnemyController : MonoBehaviour {
 
 	public void ShowSpeechBubble(string text) {
 		SpeechBubbleText = text;
-		IsSpeechBubbleShown = true;
 	}
 
 	public void HideSpeechBubble() {
-		IsSpeechBubbleShown = false;
+		SpeechBubbleText = null;
 	}
 }

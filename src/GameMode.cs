@@ -1,9 +1,7 @@
 /// <summary>
-/// The kind of run. The menu starts a normal run with Normal while GameController tests NormalRun,
-/// so both name the normal run.
+/// The kind of run.
 /// </summary>
 public enum GameMode {
 	DailyRun,
-	NormalRun,
-	Normal
+	NormalRun
 }

@@ -20,7 +20,6 @@ public class HeroController : MonoBehaviour {
 	public ResurrectItem ResurrectItem { get; set; }
 	public bool IsIndestructable { get; set; }
 	public float DoubleTapTimeD { get; set; }
-	public int KillCount { get; private set; }
 
 	[Header("Speech Bubble")]
 	public string speechBubbleText;
@@ -118,6 +117,5 @@ public class HeroController : MonoBehaviour {
 	}
 
 	public void EnemyGotKilled(EnemyController enemy) {
-		KillCount++;
 	}
 }

@@ -92,13 +92,8 @@ public class HeroHealth : MonoBehaviour {
 		yield return new WaitForSeconds(dyingTime);
 		ResurrectItem resurrect = HeroController.Instance.ResurrectItem;
 		if (IsDead && resurrect != null && resurrect.ResurrectPossible()) {
-			HeroReborn reborn = resurrect as HeroReborn;
-			if (reborn != null) {
-				reborn.rebron.SetActive(true);
-				Time.timeScale = 0;
-			} else {
-				resurrect.DyingDone();
-			}
+			((HeroReborn)resurrect).rebron.SetActive(true);
+			Time.timeScale = 0;
 		}
 	}
 

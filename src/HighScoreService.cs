@@ -26,17 +26,12 @@ public class HighScoreService
     }
 
     /// <summary>
-    /// Keeps the best GeneralConfig.MaxLocalScores scores, as a comma list under one key.
+    /// Adds the score to the local ones, a comma list under one key.
     /// </summary>
     public void AddLocalScore(int score)
     {
         List<int> scores = GetLocalHighScores();
         scores.Add(score);
-        scores.Sort((a, b) => b.CompareTo(a));
-        if (scores.Count > GeneralConfig.MaxLocalScores)
-        {
-            scores.RemoveRange(GeneralConfig.MaxLocalScores, scores.Count - GeneralConfig.MaxLocalScores);
-        }
         PlayerPrefs.SetString(LocalScoresKey, string.Join(",", scores));
     }
 

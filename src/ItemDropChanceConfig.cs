@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Chances (0 to 1) that a killed enemy drops something, read by the level config. Init sets
-/// the plain values; the fields already hold them before Init.
+/// Chances (0 to 1) that a killed enemy drops something, read by the level config. The fields
+/// hold them from the start.
 /// </summary>
 public static class ItemDropChanceConfig
 {
@@ -15,9 +15,6 @@ public static class ItemDropChanceConfig
 
     public static void Init()
     {
-        ItemChance = 0.05f;
-        RefillChance = 0.1f;
-        CardChance = 0.02f;
         Debug.Log("ItemDropChanceConfig -> Init");
     }
 }

@@ -11,10 +11,7 @@ public class PauseSceneController : MonoBehaviour {
 	/// </summary>
 	public Text scoreTxt;
 
-	public bool IsPrepared { get; private set; }
-
 	public void PrepareOpen() {
-		IsPrepared = true;
 		if (scoreTxt != null && GameController.Instance != null) {
 			scoreTxt.text = GameController.Instance.score.ToString("D8");
 		}

@@ -17,10 +17,7 @@ public class TauntScene : MonoBehaviour {
 	/// </summary>
 	public int CurrentLevel { get; set; }
 
-	public bool IsAnimating { get; private set; }
-
 	public void StartAnimations() {
-		IsAnimating = true;
 		Animator animator = GetComponent<Animator>();
 		if (animator != null) {
 			animator.SetTrigger("start");

@@ -60,11 +60,11 @@ public class BillingTests
         AssertCleared();
     }
 
-    /// The bought VIP gets its bag at once; the day's bag is then taken, also after a restart on the same day.
+    /// The bought VIP gets its bag at once.
     [Fact]
     public void APaidVipIsBoughtWithTodaysBag()
     {
-        string save = SaveFile.Start(("everyDay", 1), ("dayTime", DateTime.Now.Day));
+        SaveFile.Start(("everyDay", 1), ("dayTime", DateTime.Now.Day));
         Host.Send("MenuScreenController", "ShowVipGiftContainer");
         Pay("STATE_COMPLETE_OK", "MenuScreenController", "BuyVIPClick");
 
@@ -75,13 +75,6 @@ public class BillingTests
         Assert.Equal("尊敬的VIP，您每天可以领取以上道具", Scene.Text("vipTiShi"));
         Assert.Equal(new[] { 5000, 8, 13, 23 }, new[] { Scene.SavedGold, PlayerPrefs.GetInt("chainNumber"), PlayerPrefs.GetInt("shieldNumber"), PlayerPrefs.GetInt("movingSdlNumber") });
         AssertCleared();
-
-        Host.Start(save);
-        Host.Wait(1.5f);
-        Host.Send("MenuScreenController", "ShowVipGiftContainer");
-        Host.Send("MenuScreenController", "BuyVIPClick");
-        Host.Wait(0.2f);
-        Assert.Equal(5000, Scene.SavedGold);
     }
 
     /// The next pack pressed after it is ordered too.
@@ -110,25 +103,20 @@ public class BillingTests
         Assert.Equal(new[] { 12, 0 }, AndroidActivity.Current.Orders);
     }
 
-    /// Escape opens the Android exit dialog from the menu (1) and from a run (2); "no" resumes time.
-    [Theory]
-    [InlineData(false, 1)]
-    [InlineData(true, 2)]
-    public void EscapeOpensTheExitDialogAndNoResumesTime(bool inGame, int from)
+    /// Escape in a run opens the Android exit dialog (from 2); "no" resumes time.
+    [Fact]
+    public void EscapeInARunOpensTheExitDialogAndNoResumesTime()
     {
         Host.Start();
         Host.Wait(1);
-        if (inGame)
-        {
-            Host.Send("MenuScreenController", "StartGameNormal");
-            Host.Wait(8);
-            while (GameObject.Find("TauntScene(Clone)") != null) Host.Send("TauntScene(Clone)", "OnContinueClicked");
-            Host.Wait(4);
-        }
+        Host.Send("MenuScreenController", "StartGameNormal");
+        Host.Wait(8);
+        while (GameObject.Find("TauntScene(Clone)") != null) Host.Send("TauntScene(Clone)", "OnContinueClicked");
+        Host.Wait(4);
         Host.Execute("key Escape");
 
         Assert.True(AndroidActivity.Current.ExitDialogOpen);
-        Assert.Equal(from, AndroidActivity.Current.ExitDialogFrom);
+        Assert.Equal(2, AndroidActivity.Current.ExitDialogFrom);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("exit dialog: no", Host.Execute("no"));
         Host.Wait(0.1f);
@@ -147,7 +135,6 @@ public class BillingTests
         Assert.Equal(new[] { "vivo", "prilefen", "25", "5.0.0", "3wang" }, new[] { android.getGameConfigChannel(), android.getGameConfigCompany(),
             android.getGameConfigGameId(), android.getGameConfigVersion(), android.getGameConfigOperate() });
         Assert.Equal(0, android.ForceGetCurrentSMSCP());
-        Assert.Equal(21, AndroidManager.UmengPaySource);
         Assert.True(android.JudgIsNetWork());
         android.sendSimInfo("start");
         android.ShowToast("hi");

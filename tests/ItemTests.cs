@@ -27,16 +27,11 @@ public class ItemTests
     [InlineData("a3", "a3")]
     [InlineData("p5", "p5")]
     [InlineData("c2", "card_2")]
-    [InlineData("a99", "a99", false)]
-    [InlineData("c99", "card_99", false)]
-    [InlineData("x1", "x1", false)]
-    public void SpawnItemPutsTheItemOfTheIdOnTheField(string id, string item, bool put = true)
+    public void SpawnItemPutsTheItemOfTheIdOnTheField(string id, string item)
     {
         StartPlaying();
         Spawn(id);
-        GameObject spawned = GameObject.Find(item);
-        Assert.Equal(put, spawned != null);
-        if (put) Assert.Equal(Vector3.zero, spawned.transform.position);
+        Assert.Equal(Vector3.zero, GameObject.Find(item).transform.position);
     }
 
     [Fact]

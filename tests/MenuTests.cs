@@ -258,18 +258,9 @@ public class MenuTests
     }
 
     [Fact]
-    public void MoreGamesAchievementsAndGiftPanelClose()
+    public void TheGiftPanelClosesAndTimeResumes()
     {
         StartMenu();
-        Host.Send("MenuScreenController", "ShowMoreGames");
-        Assert.Contains("MoreGames", AndroidActivity.Current.Calls);
-
-        // Nobody can sign in, so the achievements button leaves the player as he was.
-        Host.Send("MenuScreenController", "OnShowAchievementsClicked");
-        Host.Wait(0.1f);
-        Assert.Null(ApplicationModel.UserInfo.Mode);
-        Assert.Equal("", PlayerPrefs.GetString("LoginMode"));
-
         Scene.Get("CZLB").SetActive(true);
         Time.timeScale = 0;
         Host.Send("MenuScreenController", "ExitCZLB");

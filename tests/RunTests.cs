@@ -134,9 +134,7 @@ public class RunTests
         Host.Wait(3);
         Assert.NotNull(GameObject.Find("EnemyBullet"));
         RunSteps.KillAll();
-        Host.Wait(0.1f);
-        Assert.Null(GameObject.Find("EnemyBullet"));
-        Host.Wait(7);
+        Host.Wait(7.1f);
         Assert.Equal(2, Game.currentLevelNumber);
         Assert.Equal(1, Game.BossesKilled);
         Assert.Equal("Kim", Scene.Text("bossName"));

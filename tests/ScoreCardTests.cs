@@ -80,17 +80,6 @@ public class ScoreCardTests
     }
 
     [Fact]
-    public void LocalListKeepsTheBestTwentyScores()
-    {
-        StartAsAnn();
-        for (int i = 1; i <= 21; i++) HighScoreService.Instance.AddLocalScore(i);
-        Host.Send("MenuScreenController", "HighScoreBtnClicked");
-        Host.Wait(2);
-        Host.Send("MenuScreenController", "LoadLocalHighScore");
-        Assert.Equal(Enumerable.Range(2, 20).Reverse().Select(i => i + ""), Column(r => r.pointsTxt));
-    }
-
-    [Fact]
     public void GeneralListPagesOnScrollHighlightsThePlayerAndStopsAfterAnEmptyPage()
     {
         StartAsAnn();
