@@ -66,14 +66,9 @@ public class HighScoreService
     /// </summary>
     public void GetHighScore(string mode, int page, Action<bool, List<ScoreData>> callback)
     {
-        EngineHost.NextFrame(delegate
+        GameServer.GetScores(mode, page, GeneralConfig.HighScorePageSize, null, delegate (bool success, List<ServerScore> scores)
         {
-            if (!GameServer.HealthCheck())
-            {
-                callback(false, new List<ScoreData>());
-                return;
-            }
-            callback(true, ToScoreData(GameServer.GetScores(mode, page, GeneralConfig.HighScorePageSize)));
+            callback(success, ToScoreData(scores));
         });
     }
 
@@ -95,14 +90,9 @@ public class HighScoreService
                 userNames.Add(friends[i].id);
             }
         }
-        EngineHost.NextFrame(delegate
+        GameServer.GetScores(mode, page, GeneralConfig.HighScorePageSize, userNames, delegate (bool success, List<ServerScore> scores)
         {
-            if (!GameServer.HealthCheck())
-            {
-                callback(false, new List<ScoreData>());
-                return;
-            }
-            callback(true, ToScoreData(GameServer.GetScores(mode, page, GeneralConfig.HighScorePageSize, userNames)));
+            callback(success, ToScoreData(scores));
         });
     }
 
@@ -111,17 +101,13 @@ public class HighScoreService
     /// </summary>
     public void AddScore(int userId, int score, Action<bool> callback)
     {
-        EngineHost.NextFrame(delegate
+        GameServer.AddScore(userId, score, delegate (bool success)
         {
-            if (userId < 1 || !GameServer.HealthCheck())
+            if (!success)
             {
                 Debug.Log("HighScoreService -> AddScore failed for user " + userId);
-                callback(false);
-                return;
             }
-            GameServer.AddScore(userId, score, "daily");
-            GameServer.AddScore(userId, score, "general");
-            callback(true);
+            callback(success);
         });
     }
 

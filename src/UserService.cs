@@ -34,19 +34,20 @@ public class UserService
     /// </summary>
     public void SaveUserInfo(string userName, UserInfo.LoginMode mode, string alias, Action<int, BackendService.ErrorType> callback)
     {
-        int userID = -1;
-        BackendService.ErrorType error;
-        if (!GameServer.HealthCheck())
+        GameServer.CreateUser(userName, mode == null ? null : mode.ToString(), alias, delegate (bool reached, int userID)
         {
-            error = BackendService.ErrorType.NoConnection;
-        }
-        else
-        {
-            userID = GameServer.CreateUser(userName, mode == null ? null : mode.ToString(), alias);
-            error = userID < 1 ? BackendService.ErrorType.UserExists : BackendService.ErrorType.NoError;
-        }
-        Debug.Log("UserService -> SaveUserInfo " + userName + ": " + error);
-        EngineHost.NextFrame(delegate { callback(userID, error); });
+            BackendService.ErrorType error;
+            if (!reached)
+            {
+                error = BackendService.ErrorType.NoConnection;
+            }
+            else
+            {
+                error = userID < 1 ? BackendService.ErrorType.UserExists : BackendService.ErrorType.NoError;
+            }
+            Debug.Log("UserService -> SaveUserInfo " + userName + ": " + error);
+            callback(userID, error);
+        });
     }
 
     /// <summary>

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 public class ServerScore
 {
@@ -53,6 +54,17 @@ public static class GameServer
         return user.Id;
     }
 
+    /// <summary>
+    /// Creates the user and answers in the next frame: whether the server was reached, and the new
+    /// user's id, or -1 when the name is taken or the server was not reached.
+    /// </summary>
+    public static void CreateUser(string userName, string loginMode, string alias, Action<bool, int> callback)
+    {
+        bool reached = HealthCheck();
+        int userId = reached ? CreateUser(userName, loginMode, alias) : -1;
+        EngineHost.NextFrame(delegate { callback(reached, userId); });
+    }
+
     /// <summary>The user's id, or -1.</summary>
     public static int FindUser(string userName, string loginMode)
     {
@@ -87,14 +99,49 @@ public static class GameServer
         list.Add(new ServerScore { UserId = user.Id, Alias = user.Alias, UserName = user.UserName, Points = score });
     }
 
+    /// <summary>
+    /// In the next frame adds the score to the "daily" and the "general" list and answers true, or
+    /// false without adding when the server is not reachable or the id is below 1.
+    /// </summary>
+    public static void AddScore(int userId, int score, Action<bool> callback)
+    {
+        EngineHost.NextFrame(delegate
+        {
+            if (userId < 1 || !HealthCheck())
+            {
+                callback(false);
+                return;
+            }
+            AddScore(userId, score, "daily");
+            AddScore(userId, score, "general");
+            callback(true);
+        });
+    }
+
     /// <summary>One page (from 1) of the mode's scores, highest first; equal scores keep their order.</summary>
     public static List<ServerScore> GetScores(string mode, int page, int pageSize)
     {
         return GetScores(mode, page, pageSize, null);
     }
 
-    /// <summary>As GetScores, counting only the named users.</summary>
-    public static List<ServerScore> GetScores(string mode, int page, int pageSize, IList<string> userNames)
+    /// <summary>
+    /// As GetScores, counting only the named users (all when userNames is null), answered in the
+    /// next frame: true and the page, or false and an empty list when the server is not reachable.
+    /// </summary>
+    public static void GetScores(string mode, int page, int pageSize, IList<string> userNames, Action<bool, List<ServerScore>> callback)
+    {
+        EngineHost.NextFrame(delegate
+        {
+            if (!HealthCheck())
+            {
+                callback(false, new List<ServerScore>());
+                return;
+            }
+            callback(true, GetScores(mode, page, pageSize, userNames));
+        });
+    }
+
+    private static List<ServerScore> GetScores(string mode, int page, int pageSize, IList<string> userNames)
     {
         if (mode == null || page < 1 || pageSize < 1 || !scores.TryGetValue(mode, out List<ServerScore> list))
         {
