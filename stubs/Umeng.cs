@@ -1,6 +1,5 @@
 // Stands in for the Umeng analytics SDK (Umeng.Analytics, Umeng.GA): nothing is sent anywhere; each
-// call is logged with its values and kept in GA.Calls, so tests can see what the game reported.
-using System.Collections.Generic;
+// call is logged with its values.
 using System.Globalization;
 using UnityEngine;
 
@@ -22,9 +21,6 @@ namespace Umeng
         {
             dianxin = 7
         }
-
-        /// <summary>Every reported call, oldest first, e.g. "GA.Buy(shield, 1, 100)".</summary>
-        public static readonly List<string> Calls = new List<string>();
 
         public static void StartLevel(string level) { Record("GA.StartLevel", level); }
 
@@ -58,9 +54,7 @@ namespace Umeng
             {
                 parts[i] = System.Convert.ToString(values[i], CultureInfo.InvariantCulture);
             }
-            string line = call + "(" + string.Join(", ", parts) + ")";
-            Calls.Add(line);
-            Debug.Log("Umeng " + line);
+            Debug.Log("Umeng " + call + "(" + string.Join(", ", parts) + ")");
         }
     }
 }

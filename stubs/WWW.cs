@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         public string error { get; set; }
         public string text { get; set; }
-        public bool isDone { get; set; } = true;
     }
 }

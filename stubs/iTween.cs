@@ -18,13 +18,9 @@ public class iTween : MonoBehaviour
 
     private enum Kind { Value, Move, Scale, Color }
 
-    /// <summary>Tween name ("name" key); no call looks tweens up by it.</summary>
-    public string tweenName;
-
     private Kind kind;
     private Dictionary<string, object> args;
     private float time;
-    private float delay;
     private EaseType? easeType;
     private bool ignoreTimeScale;
     private string loopType;
@@ -91,19 +87,12 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.args = args;
-        tween.tweenName = Get(args, "name") as string;
         tween.time = Number(args, "time", 1f);
-        tween.delay = Number(args, "delay", 0f);
         tween.ignoreTimeScale = Get(args, "ignoretimescale") is bool b && b;
         tween.loopType = Get(args, "looptype") as string;
-        object ease = Get(args, "easetype");
-        if (ease is EaseType e)
+        if (Get(args, "easetype") is EaseType ease)
         {
-            tween.easeType = e;
-        }
-        else if (ease is string s && Enum.TryParse(s, true, out EaseType parsed))
-        {
-            tween.easeType = parsed;
+            tween.easeType = ease;
         }
     }
 
@@ -116,11 +105,6 @@ public class iTween : MonoBehaviour
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         if (!started)
         {
-            if (delay > 0f)
-            {
-                delay -= dt;
-                return;
-            }
             Begin();
             started = true;
         }
@@ -155,7 +139,7 @@ public class iTween : MonoBehaviour
         }
     }
 
-    /// <summary>Takes the start values when the tween starts (after any delay).</summary>
+    /// <summary>Takes the start values when the tween starts.</summary>
     private void Begin()
     {
         switch (kind)

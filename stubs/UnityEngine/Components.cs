@@ -1,5 +1,6 @@
-// Stand-in for Unity's engine components. The renderer, audio and animation are not rebuilt: each component holds the
-// values the scripts set and read. Camera does the orthographic screen/world mapping.
+// Stand-in for Unity's engine components (Camera, renderers, Light, Animator, AudioSource), the audio mixer and the
+// SceneManagement namespace. Nothing is drawn, played or animated: each component holds the values the scripts set and
+// read. Camera does the orthographic screen-to-world mapping.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +8,6 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public static Camera main
         {
@@ -29,25 +29,18 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * orthographicSize * aspect, c.y + (p.y / Screen.height * 2 - 1) * orthographicSize, p.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            Vector3 c = transform.position;
-            return new Vector3(((p.x - c.x) / (orthographicSize * aspect) + 1) / 2 * Screen.width, ((p.y - c.y) / orthographicSize + 1) / 2 * Screen.height, p.z);
-        }
     }
 
     public partial class Sprite : Object { }
 
     public partial class Renderer : Component
     {
-        public bool enabled = true;
         public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
         public string sortingLayerName = "Default";
         public int sortingOrder;
     }
     public partial class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
     public partial class LineRenderer : Renderer
@@ -55,41 +48,27 @@ namespace UnityEngine
         readonly List<Vector3> points = new List<Vector3>();
         public int positionCount { get { return points.Count; } set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); } }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     public partial class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
     }
 
-    /// <summary>Remembers the parameters it is given; no animation plays.</summary>
+    /// <summary>Remembers the triggers it is given; no animation plays.</summary>
     public partial class Animator : Behaviour
     {
         public readonly List<string> Triggers = new List<string>();
-        public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
         public string LastTrigger { get { return Triggers.Count == 0 ? null : Triggers[Triggers.Count - 1]; } }
         public void SetTrigger(string name) { Triggers.Add(name); }
-        public void ResetTrigger(string name) { Triggers.Remove(name); }
-        public void SetBool(string name, bool value) { Parameters[name] = value; }
-        public void SetFloat(string name, float value) { Parameters[name] = value; }
-        public void SetInteger(string name, int value) { Parameters[name] = value; }
-        public bool GetBool(string name) { return Parameters.TryGetValue(name, out object v) && (bool)v; }
-        public void Play(string state) { Triggers.Add(state); }
     }
 
-    public partial class AudioClip : Object { }
     /// <summary>Plays nothing; isPlaying is true from Play until Stop.</summary>
     public partial class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
     }
 }
 
@@ -110,8 +89,7 @@ namespace UnityEngine.Audio
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
-    {
-        public static void LoadScene(int index) { Application.LoadLevel(index); }
-    }
+    /// <summary>Only here so the namespace exists (C# has no empty namespaces): StartGameBuyProps names it in a
+    /// using but uses nothing from it.</summary>
+    internal class NamespacePlaceholder { }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
         public static int LoadedScene { get; private set; } = -1;
         public static bool QuitRequested { get; private set; }
 
-        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour target; public string method; public float at; }
 
         public static void NextFrame(Action action) { nextFrame.Add(action); }
 
@@ -43,7 +43,7 @@ namespace UnityEngine
         public static void LoadScene(int index)
         {
             foreach (GameObject go in objects.ToArray())
-                if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+                if (go.transform.parent == null) DestroyNow(go);
             LoadedScene = index;
             BeginDefer();
             try { SceneBuilder?.Invoke(index); }
@@ -78,7 +78,7 @@ namespace UnityEngine
             foreach (Invocation inv in invokes.ToArray())
             {
                 if (inv.at > Time.time || !invokes.Contains(inv)) continue;
-                if (inv.repeat > 0) inv.at += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (!inv.target.destroyed) Call(inv.target, inv.method);
             }
             RunCoroutines(false);
@@ -217,16 +217,15 @@ namespace UnityEngine
 
         // ---- coroutines and invokes ----
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
         {
-            invokes.Add(new Invocation { target = mb, method = method, at = Time.time + delay, repeat = repeat });
+            invokes.Add(new Invocation { target = mb, method = method, at = Time.time + delay });
         }
-        internal static void CancelInvoke(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.target == mb && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Any(i => i.target == mb && (method == null || i.method == method)); }
+        internal static void CancelInvoke(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.target == mb && i.method == method); }
 
         internal static Coroutine Start(MonoBehaviour owner, System.Collections.IEnumerator routine, string methodName)
         {
-            var co = new Coroutine { owner = owner, methodName = methodName, root = routine };
+            var co = new Coroutine { owner = owner, methodName = methodName };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
@@ -247,10 +246,8 @@ namespace UnityEngine
                 if ((w is WaitForEndOfFrame) != endOfFrame) continue;
                 bool ready = w == null || w is WaitForEndOfFrame
                     || (w is WaitForSeconds s && Time.time >= co.resumeAt)
-                    || (w is WaitForSecondsRealtime && Time.unscaledTime >= co.resumeAt)
                     || (w is Coroutine c && c.done)
-                    || (w is CustomYieldInstruction y && !y.keepWaiting)
-                    || !(w is YieldInstruction || w is CustomYieldInstruction);
+                    || !(w is YieldInstruction);
                 if (ready) Advance(co);
             }
         }
@@ -274,7 +271,6 @@ namespace UnityEngine
                 if (y is System.Collections.IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waiting = y;
                 if (y is WaitForSeconds s) co.resumeAt = Time.time + s.seconds;
-                if (y is WaitForSecondsRealtime r) co.resumeAt = Time.unscaledTime + r.seconds;
                 return;
             }
         }

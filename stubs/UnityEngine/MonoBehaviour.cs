@@ -20,30 +20,22 @@ namespace UnityEngine
         }
         /// <summary>As in Unity, this stops only coroutines started by name.</summary>
         public void StopCoroutine(string methodName) { EngineHost.Stop(c => c.owner == this && c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.Stop(c => c.owner == this && c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineHost.Stop(c => c == routine); }
         public void StopAllCoroutines() { EngineHost.Stop(c => c.owner == this); }
 
-        public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, 0f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
+        public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
         public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
-    public abstract class CustomYieldInstruction { public abstract bool keepWaiting { get; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     /// <summary>Waits on scaled time, so it stalls while timeScale is 0.</summary>
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;
         internal float resumeAt;

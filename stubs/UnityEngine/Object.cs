@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Object, GameObject, Component and Behaviour: objects with components, a hierarchy, activation,
-// Instantiate (a deep copy of the hierarchy, references inside it remapped) and Destroy at the end of the frame.
+// Stand-in for UnityEngine.Object, GameObject, Component, Behaviour and SendMessageOptions: objects with components, a
+// hierarchy, activation, SendMessage, Instantiate (a deep copy of the hierarchy, references inside it remapped) and
+// Destroy at the end of the frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,20 +28,10 @@ namespace UnityEngine
         public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().Name + ")"; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original);
-            GameObject go = copy as GameObject ?? (copy as Component)?.gameObject;
-            go?.transform.SetParent(parent, false);
-            return copy;
-        }
 
         public static void Destroy(Object o) { EngineHost.Destroy(o, 0f); }
         public static void Destroy(Object o, float t) { EngineHost.Destroy(o, t); }
-        public static void DestroyImmediate(Object o) { EngineHost.DestroyNow(o); }
-        public static void DontDestroyOnLoad(Object o) { GameObject go = o as GameObject ?? (o as Component)?.gameObject; if (go != null) go.transform.root.gameObject.keepOnLoad = true; }
 
         static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
@@ -81,15 +72,15 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Engine components copy all their state; game scripts copy their public and [SerializeField] fields, as
-        /// Unity serializes them. References to objects inside the copied hierarchy point at the copies.</summary>
+        /// <summary>Engine components copy all their state; game scripts copy their public fields, as Unity serializes
+        /// them. References to objects inside the copied hierarchy point at the copies.</summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             bool engine = from.GetType().Assembly == typeof(Object).Assembly;
             if (from is Transform t)
             {
                 var rt = (RectTransform)t; var rto = (RectTransform)to;
-                rto.anchoredPosition = rt.anchoredPosition; rto.sizeDelta = rt.sizeDelta; rto.offsetMax = rt.offsetMax; rto.pivot = rt.pivot;
+                rto.anchoredPosition = rt.anchoredPosition; rto.sizeDelta = rt.sizeDelta; rto.offsetMax = rt.offsetMax;
                 return;
             }
             for (Type type = from.GetType(); type != null && type != typeof(Component); type = type.BaseType)
@@ -97,7 +88,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
-                    if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engine && !f.IsPublic) continue;
                     if (f.IsInitOnly) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map, engine));
                 }
@@ -129,14 +120,10 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfField = true;
-        internal bool keepOnLoad;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, null) { }
-        internal GameObject(string name, object unused)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new RectTransform();
@@ -176,22 +163,15 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t && !c.destroyed) return t;
             return default(T);
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-        public T[] GetComponents<T>() { var list = new List<T>(); foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t); return list.ToArray(); }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            if (!includeInactive && !activeInHierarchy) return default(T);
+            if (!activeInHierarchy) return default(T);
             T own = GetComponent<T>();
             if (own != null) return own;
             foreach (Transform child in transform.children)
             {
-                T found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+                T found = child.gameObject.GetComponentInChildren<T>();
                 if (found != null) return found;
             }
             return default(T);
@@ -201,7 +181,7 @@ namespace UnityEngine
             var list = new List<T>();
             if (includeInactive || activeInHierarchy)
             {
-                list.AddRange(GetComponents<T>());
+                foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
                 foreach (Transform child in transform.children) list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
             }
             return list.ToArray();
@@ -221,15 +201,12 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.Objects()) if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
 
         /// <summary>Calls the named method, at any visibility, on every script of this object.</summary>
         public void SendMessage(string methodName) { SendMessage(methodName, null, true, false); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, true, true); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options == SendMessageOptions.RequireReceiver, false); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value, options == SendMessageOptions.RequireReceiver, true); }
         internal void SendMessage(string methodName, object value, bool require, bool hasValue)
         {
             bool received = false;
@@ -253,12 +230,7 @@ namespace UnityEngine
         public Transform transform { get { return go?.transform; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go == null ? default(T) : go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go?.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go == null ? default(T) : go.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
     public partial class Behaviour : Component
@@ -275,13 +247,9 @@ namespace UnityEngine
                     EngineHost.Call(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return enabledField && go != null && go.activeInHierarchy; } }
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
         internal static void Advance()
@@ -28,30 +27,27 @@ namespace UnityEngine
         internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; frameCount = 0; timeScale = 1f; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Mouse0 }
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum KeyCode { Escape }
+    public enum RuntimePlatform { Android }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     /// <summary>Keys and the pointer as the host types them: a key is down for one frame; the pointer is held until released.</summary>
     public static partial class Input
     {
         static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-        static bool pointer, pointerWas;
+        static bool pointer;
         public static Vector3 mousePosition { get; private set; }
 
         public static void PressKey(KeyCode key) { pending.Add(key); }
         public static void SetPointer(bool held, Vector2 screenPosition) { pointer = held; mousePosition = screenPosition; }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetButton(string name) { return name == "Fire1" && pointer; }
         public static bool GetMouseButton(int button) { return button == 0 && pointer; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && pointer && !pointerWas; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && !pointer && pointerWas; }
 
         internal static void BeginFrame() { down.Clear(); down.UnionWith(pending); pending.Clear(); }
-        internal static void EndFrame() { down.Clear(); pointerWas = pointer; }
-        internal static void Reset() { pending.Clear(); down.Clear(); pointer = pointerWas = false; mousePosition = Vector3.zero; }
+        internal static void EndFrame() { down.Clear(); }
+        internal static void Reset() { pending.Clear(); down.Clear(); pointer = false; mousePosition = Vector3.zero; }
     }
 
     public static partial class Screen
@@ -59,22 +55,19 @@ namespace UnityEngine
         public static int width = 720, height = 1280;
         public static int sleepTimeout;
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
-    public class AsyncOperation : YieldInstruction { public bool isDone { get { return true; } } }
+    public class AsyncOperation : YieldInstruction { }
 
     public static partial class Application
     {
         public static int targetFrameRate;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool isPlaying { get { return true; } }
         public static string persistentDataPath = Directory.GetCurrentDirectory();
-        public static int loadedLevel { get { return EngineHost.LoadedScene; } }
         public static void Quit() { EngineHost.Quit(); }
         /// <summary>The scene is replaced at the end of the frame, by the host's builder for that index.</summary>
         public static AsyncOperation LoadLevelAsync(int index) { EngineHost.RequestScene(index); return new AsyncOperation(); }
-        public static void LoadLevel(int index) { EngineHost.RequestScene(index); }
     }
 
     public static class SystemInfo
@@ -103,9 +96,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Remove(key); store.Ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Remove(key); store.Floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); store.Strings[key] = value; Save(); }
-        public static bool HasKey(string key) { return store.Ints.ContainsKey(key) || store.Floats.ContainsKey(key) || store.Strings.ContainsKey(key); }
         public static void DeleteKey(string key) { Remove(key); Save(); }
-        public static void DeleteAll() { store = new Store(); Save(); }
         public static void Save() { if (path != null) File.WriteAllText(path, JsonSerializer.Serialize(store)); }
         static void Remove(string key) { store.Ints.Remove(key); store.Floats.Remove(key); store.Strings.Remove(key); }
     }
@@ -122,8 +113,6 @@ namespace UnityEngine
         public static void LogWarning(object message) { log?.WriteLine("Warning: " + message); }
         public static void LogError(object message) { log?.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { log?.WriteLine("Exception: " + e); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void Flush() { log?.Flush(); }
     }
 
     public partial class TextAsset : Object
@@ -144,7 +133,6 @@ namespace UnityEngine
             string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
             return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
         public static T[] LoadAll<T>(string path) where T : Object
         {
             string dir = Path.Combine(Root, path);

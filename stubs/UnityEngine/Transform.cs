@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform and RectTransform: a 2D hierarchy (rotation about z, scale per axis).
 // Every object's transform is a RectTransform here, so UI code finds one on any object.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Transform : Component, IEnumerable
+    public partial class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentField;
@@ -14,10 +13,8 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return parentField; } set { SetParent(value); } }
-        public Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
         public Vector3 position
@@ -35,8 +32,6 @@ namespace UnityEngine
             get { return parentField == null ? localRotation : parentField.rotation * localRotation; }
             set { localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -66,16 +61,14 @@ namespace UnityEngine
 
         /// <summary>Moves in the object's own space, as Unity's default Space.Self.</summary>
         public void Translate(Vector3 v) { position = position + rotation * v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
     }
 
     public partial class RectTransform : Transform
     {
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 offsetMax, offsetMin;
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        /// <summary>The rectangle relative to the pivot: with the centred pivot, x and y are minus half the size.</summary>
-        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+        public Vector2 offsetMax;
+        /// <summary>The rectangle relative to the pivot, which is centred: x and y are minus half the size.</summary>
+        public Rect rect { get { return new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
     }
 }
