@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The main camera's shake around its start position: Refresh runs each LateUpdate, Stop puts the
-/// camera back.
+/// The main camera's shake. No script starts one, so Refresh (each LateUpdate) has nothing to move;
+/// Stop puts the camera back at its start position.
 /// </summary>
 public class ScreenShake {
 
