@@ -89,6 +89,7 @@ public class AndroidManager : MonoBehaviour {
     
     void Awake()
     {
+        _instance = this;
         if (Application.platform != RuntimePlatform.Android)
         {
             return ;
@@ -243,6 +244,7 @@ public class AndroidManager : MonoBehaviour {
         NetworkInterface[] nis = NetworkInterface.GetAllNetworkInterfaces();
         foreach (NetworkInterface ni in nis)
         {
+            if (ni.NetworkInterfaceType == NetworkInterfaceType.Loopback) continue;
             Debug.Log("Mac = " + ni.GetPhysicalAddress ().ToString ());
             return ni.GetPhysicalAddress().ToString ();
         }
@@ -898,6 +900,10 @@ public class AndroidManager : MonoBehaviour {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             IsNetWorkState = false;
+        }
+        else
+        {
+            IsNetWorkState = true;
         }
         return IsNetWorkState;
     }

@@ -223,7 +223,7 @@ public class AttributeUP : MonoBehaviour {
 
     public void WeaponsUpClick()
     {
-        int num = LevelUpData.Instance.GetBloodUpNeedGold(index);
+        int num = LevelUpData.Instance.GetWeaponsUpNeedGold(index);
         if (StaticData.gold + StaticData.otherGold >= num)
         {
             GetImage(0);

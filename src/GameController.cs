@@ -742,8 +742,7 @@ public class GameController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Items removed inside the forward loops shift the later entries down, so the element right
-	/// after a removed one is skipped until the next call.
+	/// Each removal steps the index back, so the entry that shifts into its place is checked too.
 	/// </summary>
 	private void ClearItemsFromInActive(){
 		Item itemToBeLooted;
@@ -757,9 +756,11 @@ public class GameController : MonoBehaviour {
 					}
 					Destroy (DroppedItems[i]);
 					DroppedItems.Remove(DroppedItems[i]);
+					i--;
 				}
 			} else {
 				DroppedItems.Remove(DroppedItems[i]);
+				i--;
 			}
 		}
 		
@@ -768,9 +769,11 @@ public class GameController : MonoBehaviour {
 				if(DroppedRefills[i].transform.parent == TileGenerator.Instance.GetInactiveContainer()) {
 					Destroy (DroppedRefills[i]);
 					DroppedRefills.Remove(DroppedRefills[i]);
+					i--;
 				}
 			} else {
 				DroppedRefills.Remove(DroppedRefills[i]);
+				i--;
 			}
 		}
 		
@@ -779,9 +782,11 @@ public class GameController : MonoBehaviour {
 				if(DroppedCards[i].transform.parent == TileGenerator.Instance.GetInactiveContainer()) {
 					Destroy(DroppedCards[i]);
 					this.DroppedCards.Remove(DroppedCards[i]);
+					i--;
 				}
 			} else {
 				DroppedCards.Remove(DroppedCards[i]);
+				i--;
 			}
 		}
 	}
@@ -800,17 +805,20 @@ public class GameController : MonoBehaviour {
 				}
 				Destroy (DroppedItems[i]);
 				DroppedItems.Remove(DroppedItems[i]);
+				i--;
 			}
 		}	
 
 		for (int i = 0; i < DroppedRefills.Count; i++) {
 			Destroy (DroppedRefills[i]);
 			DroppedRefills.Remove(DroppedRefills[i]);
+			i--;
 		}
 		
 		for (int i = 0; i < DroppedCards.Count; i++) {
 			Destroy(DroppedCards[i]);
 			DroppedCards.Remove(DroppedCards[i]);
+			i--;
 		}
 	}
 		

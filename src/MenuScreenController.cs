@@ -1568,7 +1568,7 @@ public class MenuScreenController : SceneController
         ApplicationModel.CurrentGameMode = GameMode.DailyRun;
         // A daily run is played without props.
         StartGameBuyProps.isScore = StartGameBuyProps.isRandom = StartGameBuyProps.isFright = StartGameBuyProps.isShield = false;
-        Application.LoadLevelAsync(1);
+        StartCoroutine(GetDailySeed());
     }
 
     #endregion
@@ -2253,7 +2253,7 @@ public class MenuScreenController : SceneController
         }
         else
         {
-            ItweenScale(everyDayGiftContainer, homeContainer);
+            ItweenScale(everyDayGiftContainer, vipGiftContainer);
         }
     }
 

@@ -50,6 +50,13 @@ public class MenuTests
         Assert.Equal(420f, PlayerPrefs.GetFloat("lifeBoold"));
         Assert.Equal("Alice", ApplicationModel.UserInfo.UserName);
         Assert.True(Menu.highScoreBtn.interactable);
+        // Without the server the daily seed can't be had, and the run does not start.
+        GameServer.Online = false;
+        Host.Send("MenuScreenController", "StartGameDaily");
+        Host.Wait(0.2f);
+        Assert.Equal(0, EngineHost.LoadedScene);
+        Assert.Equal("No internet connection.", Scene.Text("dialogMessage"));
+        GameServer.Online = true;
         Host.Send("MenuScreenController", "StartGameDaily");
         Host.Wait(0.2f);
         Assert.Equal(1, EngineHost.LoadedScene);

@@ -129,6 +129,8 @@ public class RunTests
     {
         RunSteps.StartNormal(RunSteps.StrongHero);
         RunSteps.ClickThroughTaunt();
+        // Each enemy of the first subwave drops a heart that nobody picks up.
+        foreach (EnemyController e in Game.AliveEnemies) e.enemyConfig.RefillsToDrop.Add(ItemFactory.Instance.GetHeart());
         RunSteps.ToBossFight();
         Assert.Equal("BIRobin", Game.AliveEnemies.Single().enemyConfig.name);
         Host.Wait(3);
@@ -138,6 +140,8 @@ public class RunTests
         Assert.Equal(2, Game.currentLevelNumber);
         Assert.Equal(1, Game.BossesKilled);
         Assert.Equal("Kim", Scene.Text("bossName"));
+        // The hearts' room scrolled in again for the boss intro and was cleared first.
+        Assert.Empty(Game.DroppedRefills);
     }
 
     /// <summary>The boss of level 1 is killed as if it were the boss of `level`.</summary>
