@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job G5: the hero dies in a run and comes back through the revive panel, the light beam or the paid revive.</summary>
+/// <summary>The hero dies in a run and comes back through the revive panel, the light beam or the paid revive.</summary>
 public class ReviveTests
 {
     static HeroHealth Health { get { return HeroController.Instance.HeroHealth; } }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs M11 and M12: the high score lists (local, and the server stand-in's pages) and the cards panel.</summary>
+/// <summary>The high score lists (local, and the server stand-in's pages) and the cards panel.</summary>
 public class ScoreCardTests
 {
     /// <summary>A fresh process whose save holds the manual user Ann (login registers her on the server stand-in as user 1),

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job G7: the three skill buttons in a run with enemies on the field (fresh save: chain 5, laser 20, shield 10).</summary>
+/// <summary>The three skill buttons in a run with enemies on the field (fresh save: chain 5, laser 20, shield 10).</summary>
 public class SkillTests
 {
     /// <summary>A normal run past the taunt until the first wave is on the field; hero shots deal nothing, so only
