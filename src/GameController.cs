@@ -909,7 +909,7 @@ public class GameController : MonoBehaviour {
 		this.CurrentGamePhase = GamePhase.TauntScene;
 		this.ScreenShake.Stop();
 		
-		this.tauntSceneGO = GameObject.Instantiate(this.tauntScenePrefab) as GameObject;
+		this.tauntSceneGO = GameObject.Instantiate(this.tauntScenePrefab);
 		this.tauntScene = tauntSceneGO.GetComponent<TauntScene>();
 		this.tauntTextCounter = 0;
 		
@@ -1435,7 +1435,7 @@ public class GameController : MonoBehaviour {
             float lineHeight = 7.5f * 2;
             int maxCharsPerLine = 30;
 
-            int lines_ = Mathf.CeilToInt((float)text.Length / (float)maxCharsPerLine);
+            int lines_ = Mathf.CeilToInt((float)text.Length / maxCharsPerLine);
 
             float tipWidth = 0;
             if (lines_ > 1)

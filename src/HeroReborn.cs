@@ -34,7 +34,7 @@ public class HeroReborn : ResurrectItem
         GameController.Instance.HeroRessurects();
 
         //Instantiate lightBeam
-        lightBeamGO = Instantiate(lightBeamPrefab, new Vector2(HeroController.Instance.HeroHealth.deathPosition.transform.position.x, 2.96f), Quaternion.identity) as GameObject;
+        lightBeamGO = Instantiate(lightBeamPrefab, new Vector2(HeroController.Instance.HeroHealth.deathPosition.transform.position.x, 2.96f), Quaternion.identity);
         // The sprite height is read before the Y scale is set to 0, so the bounds give the full
         // beam height.
         SpriteRenderer sr = lightBeamGO.GetComponent<LightBeamController>().mainSprite;

@@ -184,11 +184,11 @@ public class SkillControl_2 : TimedItem {
 				pos = new Vector3(-GameController.MaximumScreen.x, sceenP - i * interval + ins);
 			}
 			// Create the laser
-			laser = Instantiate(laserPrefab, pos, Quaternion.Euler(0, 0, angle)) as GameObject;
+			laser = Instantiate(laserPrefab, pos, Quaternion.Euler(0, 0, angle));
 			laser.transform.localScale = vector;
 			laser.SetActive(false);
 			// Create the light
-			light = Instantiate(lightPrefab, pos, Quaternion.Euler(0, 0, angle)) as GameObject;
+			light = Instantiate(lightPrefab, pos, Quaternion.Euler(0, 0, angle));
 			light.SetActive(false);
 			light.transform.localScale = vector;
 			// Create the start particles
@@ -198,7 +198,7 @@ public class SkillControl_2 : TimedItem {
 			} else {
 				hehualas = new Vector2(-GameController.MaximumScreen.x, pos.y);
 			}
-			setection = Instantiate(startPrefab, hehualas, Quaternion.identity) as GameObject;
+			setection = Instantiate(startPrefab, hehualas, Quaternion.identity);
 			setection.SetActive(false);
 			Starts.Add(setection);
 			Lights.Add(light);

@@ -119,7 +119,7 @@ public class StrengthenData{//数据操作类
          PlayerPrefs.SetFloat("attackDamage",attackDamage);
    }
     public void SaveAddScoreData(float addScore){
-         PlayerPrefs.SetFloat("addScore",(float)addScore);
+         PlayerPrefs.SetFloat("addScore",addScore);
    }
     public void SaveSkillData(float movingSDlSkill){
          PlayerPrefs.SetFloat("movingSDlSkill",movingSDlSkill);

@@ -245,7 +245,7 @@ namespace UnityEngine
                 object w = co.waiting;
                 if ((w is WaitForEndOfFrame) != endOfFrame) continue;
                 bool ready = w == null || w is WaitForEndOfFrame
-                    || (w is WaitForSeconds s && Time.time >= co.resumeAt)
+                    || (w is WaitForSeconds && Time.time >= co.resumeAt)
                     || (w is Coroutine c && c.done)
                     || !(w is YieldInstruction);
                 if (ready) Advance(co);
