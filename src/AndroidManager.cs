@@ -135,8 +135,7 @@ public class AndroidManager : MonoBehaviour {
 
     public int getIsMusicEnable()
     {
-    	int tNum = CallJavaFuncInt("isMusicEnable", "Get Music state");
-    	return tNum;
+    	return CallJavaFuncInt("isMusicEnable", "Get Music state");
     }
     
     
@@ -695,7 +694,7 @@ public class AndroidManager : MonoBehaviour {
         }
         if (Resulte == "STATE_COMPLETE_CANCEL")
         {
-            for (int i = 0; i < 14; i++)
+            for (int i = 0; i < StaticData.All.Length; i++)
             {
                 StaticData.All[i] = false;
             }
@@ -706,7 +705,7 @@ public class AndroidManager : MonoBehaviour {
         }
         if (Resulte == "STATE_COMPLETE_FAIL")
         {
-            for (int i = 0; i < 14; i++)
+            for (int i = 0; i < StaticData.All.Length; i++)
             {
                 StaticData.All[i] = false;
             }
@@ -717,7 +716,7 @@ public class AndroidManager : MonoBehaviour {
         }
         if (Resulte == "STATE_COMPLETE_CANCEL")
         {
-            for (int i = 0; i < 14; i++)
+            for (int i = 0; i < StaticData.All.Length; i++)
             {
                 StaticData.All[i] = false;
             }

@@ -271,8 +271,7 @@ public class GameController : MonoBehaviour {
 	
         MaxCorpses = DEFAULT_MAX_CORPSES;
         CorpseStayRate = DEFAULT_CORPSE_STAY_RATE;
-        // -1 is Unity's SleepTimeout.NeverSleep, which keeps the screen on during play.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         comboTxt.text = "0X";
         comboTxt.enabled = false;
@@ -405,12 +404,12 @@ public class GameController : MonoBehaviour {
 			Vector2 next_pos =  new Vector2(-1,0);
 			// Random.Range with int arguments excludes its upper bound: active items a1 to a15,
 			// and 3 to 5 passive items drawn from p1 to p28.
-			int aitemp = Random.Range(1,16);
+			int aitemp = Random.Range(1,ItemFactory.ActiveItemCount + 1);
 			GameObject aitem = ItemFactory.Instance.GetActiveItem("a"+aitemp);
 			aitem.transform.position = next_pos;
 			
 			List<int> items = new List<int>();
-			for (int i = 1; i <= 28; i++) {
+			for (int i = 1; i <= ItemFactory.PassiveItemCount; i++) {
 				items.Add (i);
 			}
 			Shuffle<int>(items);
@@ -665,7 +664,6 @@ public class GameController : MonoBehaviour {
             guide.SetActive(true);
             if (guide.activeSelf)
             {
-                float startY = guide.GetComponent<RectTransform>().position.y;
                 iTween.MoveTo(guide, iTween.Hash(
                     "y", Screen.height / 2,
                 "time", 2f,
@@ -1624,10 +1622,9 @@ public class GameController : MonoBehaviour {
 	/// example 10 minions, 1 boss and a combo of 12 give 1000 + 10000 + 600 = 11600.
 	/// </summary>
 	public int GetTotalScore() {
-		int score = GetMinionsScore() + GetBossScore()
+		return GetMinionsScore() + GetBossScore()
 			+ GetPassiveScore() + GetActiveScore()
-			+ GetBonusScore();		
-		return score;
+			+ GetBonusScore();
 	}
 	
 	public int GetMinionsScore() {

@@ -2113,7 +2113,7 @@ public class MenuScreenController : SceneController
     /// </summary>
     IEnumerator GetEveryDayGife()
     {
-        time = System.DateTime.Now; ;//获得当前时间;
+        time = System.DateTime.Now;//获得当前时间;
         // The one-second wait lets the rest of the menu finish starting up before the cover is
         // hidden and the gift panel can be scaled in.
         yield return new WaitForSeconds(1f);

@@ -9,9 +9,8 @@ public class VIPGiftButtonShow : MonoBehaviour {
 	}
     private void SetButtonActive()
     {
-        DateTime dt3 = DateTime.Now;
         //判断当前是否买了月卡今天是否领取过（如果转日没有领取则套现显示领取无法购买，买了没有领取则显示领取无法购买）
-        if (PlayerPrefs.GetInt("BuyVIPnum") == 222 && PlayerPrefs.GetInt("GetDayTime") == dt3.Day)
+        if (PlayerPrefs.GetInt("BuyVIPnum") == 222 && PlayerPrefs.GetInt("GetDayTime") == DateTime.Now.Day)
         {
             // oneVIP defaults to 1. The first match shows "purchased" and saves 10000, so later
             // visits show "claimed".
