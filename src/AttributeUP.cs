@@ -31,11 +31,11 @@ public class AttributeUP : MonoBehaviour {
     /// Current level per stat, 0 to 5. These are static, so every instance of this panel shares
     /// them.
     /// </summary>
-    public static int index = 0;
-    public static int index_1 = 0;
-    public static int index_2 = 0;
-    public static int index_3 = 0;
-    public static int index_4 = 0;
+    public static int weaponLevel = 0;
+    public static int bloodLevel = 0;
+    public static int skillColdLevel = 0;
+    public static int skillTackLevel = 0;
+    public static int scoreLevel = 0;
     public static bool IsInfoShow;
     public static Vector2 panelSize;
     public static bool isAllClick = false;
@@ -44,32 +44,32 @@ public class AttributeUP : MonoBehaviour {
     {
         // Each cost lookup reads a six-entry table, so a saved level of 5 still returns the last
         // entry.
-        index = StrengthenData.Instance.GetAllIndex(0); //默认为0， 改变 普通子弹 图片
-        allText[0].text = LevelUpData.Instance.GetWeaponsUpNeedGold(index)+"";
+        weaponLevel = StrengthenData.Instance.GetAllIndex(0); //默认为0， 改变 普通子弹 图片
+        allText[0].text = LevelUpData.Instance.GetWeaponsUpNeedGold(weaponLevel)+"";
 
-        index_1 = StrengthenData.Instance.GetAllIndex(1); //默认为0， 改变 血量 图片
-        allText[1].text = LevelUpData.Instance.GetBloodUpNeedGold(index_1) + "";
+        bloodLevel = StrengthenData.Instance.GetAllIndex(1); //默认为0， 改变 血量 图片
+        allText[1].text = LevelUpData.Instance.GetBloodUpNeedGold(bloodLevel) + "";
 
-        index_2 = StrengthenData.Instance.GetAllIndex(2); //默认为0， 改变 技能冷却时间 图片
-        allText[2].text = LevelUpData.Instance.GetTimeLoseNeedGold(index_2) + "";
+        skillColdLevel = StrengthenData.Instance.GetAllIndex(2); //默认为0， 改变 技能冷却时间 图片
+        allText[2].text = LevelUpData.Instance.GetTimeLoseNeedGold(skillColdLevel) + "";
 
-        index_3 = StrengthenData.Instance.GetAllIndex(3); //默认为0， 改变 技能攻击 图片
-        allText[3].text = LevelUpData.Instance.GetSkillUpNeedGold(index_3) + "";
+        skillTackLevel = StrengthenData.Instance.GetAllIndex(3); //默认为0， 改变 技能攻击 图片
+        allText[3].text = LevelUpData.Instance.GetSkillUpNeedGold(skillTackLevel) + "";
 
-        index_4 = StrengthenData.Instance.GetAllIndex(4); //默认为0， 改变 分数 图片
-        allText[4].text = LevelUpData.Instance.GetScoreUpNeedGold(index_4) + "";
+        scoreLevel = StrengthenData.Instance.GetAllIndex(4); //默认为0， 改变 分数 图片
+        allText[4].text = LevelUpData.Instance.GetScoreUpNeedGold(scoreLevel) + "";
 
 		introduce = info.GetComponentInChildren<Text>();
-        // Shows the bonus of the next attack level. For example, level 2 gives num 3, so the text
+        // Shows the bonus of the next attack level. For example, level 2 gives nextLevel 3, so the text
         // is "1" + 3 + "0%" = 130%. From level 5 on the text is fixed at 150%.
-        float num = index + 1;
-        if (num > 5)
+        float nextLevel = weaponLevel + 1;
+        if (nextLevel > 5)
         {
             introduce.text = "基础攻击增加到150%";
         }
         else
         {
-            introduce.text = "基础攻击增加到1" + num + "0%";
+            introduce.text = "基础攻击增加到1" + nextLevel + "0%";
         }
         // The attack detail is highlighted by default.
         changeImage[0].SetActive(true);
@@ -83,13 +83,13 @@ public class AttributeUP : MonoBehaviour {
     /// </summary>
     void Update()
     {
-        SetActiveAllData(weaponImage, index , 0);
-        SetActiveAllData(bloodImage, index_1 ,1);
-        SetActiveAllData(skillImage, index_2 , 2);
-        SetActiveAllData(tackImage, index_3 , 3);
-        SetActiveAllData(scoreImage, index_4 , 4);
+        SetActiveAllData(weaponImage, weaponLevel , 0);
+        SetActiveAllData(bloodImage, bloodLevel ,1);
+        SetActiveAllData(skillImage, skillColdLevel , 2);
+        SetActiveAllData(tackImage, skillTackLevel , 3);
+        SetActiveAllData(scoreImage, scoreLevel , 4);
         // One-click max is disabled once every stat is past level 4.
-        if (index > 4 && index_1 > 4 && index_2 > 4 && index_3 > 4 && index_4 > 4)
+        if (weaponLevel > 4 && bloodLevel > 4 && skillColdLevel > 4 && skillTackLevel > 4 && scoreLevel > 4)
         {
             oneClick.interactable = false;
         }
@@ -99,20 +99,20 @@ public class AttributeUP : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reads the saved level for slot num and ignores the passed index. Lights pips 0 to level-1
+    /// Reads the saved level for the slot and ignores the passed level. Lights pips 0 to level-1
     /// and disables the buy button at level 5. The array needs at least level elements.
     /// </summary>
-    private void SetActiveAllData(GameObject[] array,int index,int num)
+    private void SetActiveAllData(GameObject[] array,int level,int slot)
     {
-        index = StrengthenData.Instance.GetAllIndex(num);
-        if (index > 0)
+        level = StrengthenData.Instance.GetAllIndex(slot);
+        if (level > 0)
         {
-            for (int i = 0; i < index; i++)
+            for (int i = 0; i < level; i++)
             {
                 array[i].SetActive(true);
-                if (index == 5)
+                if (level == 5)
                 {
-                    button_1[num].interactable = false;
+                    button_1[slot].interactable = false;
                 }
             }
         }
@@ -149,23 +149,23 @@ public class AttributeUP : MonoBehaviour {
                 btnText[i].text = "满 级";
             }
             // Starts at each stat's current level, because the lower pips are already lit.
-            for (int i = index; i < 5; i++)
+            for (int i = weaponLevel; i < 5; i++)
             {
                 weaponImage[i].SetActive(true);
             }
-            for (int i = index_1; i < 5; i++)
+            for (int i = bloodLevel; i < 5; i++)
             {
                 bloodImage[i].SetActive(true);
             }
-            for (int i = index_2; i < 5; i++)
+            for (int i = skillColdLevel; i < 5; i++)
             {
                 skillImage[i].SetActive(true);
             }
-            for (int i = index_3; i < 5; i++)
+            for (int i = skillTackLevel; i < 5; i++)
             {
                 tackImage[i].SetActive(true);
             }
-            for (int i = index_4; i < 5; i++)
+            for (int i = scoreLevel; i < 5; i++)
             {
                 scoreImage[i].SetActive(true);
             }
@@ -223,44 +223,44 @@ public class AttributeUP : MonoBehaviour {
 
     public void WeaponsUpClick()
     {
-        int num = LevelUpData.Instance.GetWeaponsUpNeedGold(index);
-        if (StaticData.gold + StaticData.otherGold >= num)
+        int needGold = LevelUpData.Instance.GetWeaponsUpNeedGold(weaponLevel);
+        if (StaticData.gold + StaticData.otherGold >= needGold)
         {
             GetImage(0);
             // At level 4 the level is clamped and the button disabled; this purchase is the last
             // one and brings the level to 5.
-            if (index > 3)
+            if (weaponLevel > 3)
             {
-                index = 4;
+                weaponLevel = 4;
                 button_1[0].interactable = false;
                 btnText[0].text = "满 级";
             }
-            // Shows the next cost. index+1 can reach 5, which the sixth table entry covers.
-            allText[0].text = LevelUpData.Instance.GetWeaponsUpNeedGold(index+1)+"";
-            weaponImage[index].SetActive(true);
+            // Shows the next cost. weaponLevel+1 can reach 5, which the sixth table entry covers.
+            allText[0].text = LevelUpData.Instance.GetWeaponsUpNeedGold(weaponLevel+1)+"";
+            weaponImage[weaponLevel].SetActive(true);
             ShowChangeImage(0);
             // Uses the level before the increment: level 0 gives 1.1, level 4 gives 1.5.
-            StaticData.attackDamage = LevelUpData.Instance.GetHitAndScoreUp(index);
-            StrengthenData.Instance.SaveAttackData(LevelUpData.Instance.GetHitAndScoreUp(index));
+            StaticData.attackDamage = LevelUpData.Instance.GetHitAndScoreUp(weaponLevel);
+            StrengthenData.Instance.SaveAttackData(LevelUpData.Instance.GetHitAndScoreUp(weaponLevel));
             // Incremented only after the zero-based image and multiplier lookups have used the old
             // level.
-            index++;
-            int num1 = index + 1;
-            if (num1 > 5)
+            weaponLevel++;
+            int nextLevel = weaponLevel + 1;
+            if (nextLevel > 5)
             {
                 introduce.text = "基础攻击增加到150%";
                 coinImage[0].SetActive(false);
             }
             else
             {
-                introduce.text = "基础攻击增加到1" + num1 + "0%";
+                introduce.text = "基础攻击增加到1" + nextLevel + "0%";
             }
-            StrengthenData.Instance.SaveAllindex(0, index);
+            StrengthenData.Instance.SaveAllindex(0, weaponLevel);
             // The check used gold + otherGold, but only gold is debited. The combined sum is what
             // gets saved.
-            StaticData.gold -= num;
+            StaticData.gold -= needGold;
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
-            Umeng.GA.Buy("WeaponsUp", 1, num);
+            Umeng.GA.Buy("WeaponsUp", 1, needGold);
         }
         else
         {
@@ -278,53 +278,53 @@ public class AttributeUP : MonoBehaviour {
         }
         else
         {
-            int num = index + 1;
-            if (num > 5)
+            int nextLevel = weaponLevel + 1;
+            if (nextLevel > 5)
             {
                 introduce.text = "基础攻击增加到150%";
             }
             else
             {
-                introduce.text = "基础攻击增加到1" + num + "0%";
+                introduce.text = "基础攻击增加到1" + nextLevel + "0%";
             }
         }
         ShowChangeImage(0);
     }
     public void BloodAddClick()
     {
-        int num = LevelUpData.Instance.GetBloodUpNeedGold(index_1);
-        if (StaticData.gold + StaticData.otherGold >= num)
+        int needGold = LevelUpData.Instance.GetBloodUpNeedGold(bloodLevel);
+        if (StaticData.gold + StaticData.otherGold >= needGold)
         {
             GetImage(1);
-            if (index_1 > 3)
+            if (bloodLevel > 3)
             {
-                index_1 = 4;
+                bloodLevel = 4;
                 button_1[1].interactable = false;
                 btnText[1].text = "满 级";
             }
-            allText[1].text = LevelUpData.Instance.GetBloodUpNeedGold(index_1 + 1) + "";
-            bloodImage[index_1].SetActive(true);
+            allText[1].text = LevelUpData.Instance.GetBloodUpNeedGold(bloodLevel + 1) + "";
+            bloodImage[bloodLevel].SetActive(true);
             ShowChangeImage(1);
-            index_1++;
-            StrengthenData.Instance.SaveAllindex(1, index_1);
+            bloodLevel++;
+            StrengthenData.Instance.SaveAllindex(1, bloodLevel);
             // Each level adds 100. Display is 1 + lifeBoold/100, e.g. 300 shows 4 points, and
             // anything above 8 shows 8.
             StaticData.lifeBoold += 100;
-            float num1 = 1 + StaticData.lifeBoold / 100f;
-            if (num1 > 8)
+            float bloodPoints = 1 + StaticData.lifeBoold / 100f;
+            if (bloodPoints > 8)
             {
                 introduce.text = "血量上限增加到8点";
                 coinImage[1].SetActive(false);
             }
             else
             {
-                introduce.text = "血量上限增加到" + num1 + "点";
+                introduce.text = "血量上限增加到" + bloodPoints + "点";
             }
             StrengthenData.Instance.SaveBloodData(StaticData.lifeBoold);
             // Health upgrades are paid from otherGold only.
-            StaticData.otherGold -= num;
+            StaticData.otherGold -= needGold;
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
-            Umeng.GA.Buy("BloodLife", 1, num);
+            Umeng.GA.Buy("BloodLife", 1, needGold);
         }
         else
         {
@@ -341,57 +341,57 @@ public class AttributeUP : MonoBehaviour {
         }
         else
         {
-            float num = 1 + StaticData.lifeBoold / 100f;
-            if (num > 8)
+            float bloodPoints = 1 + StaticData.lifeBoold / 100f;
+            if (bloodPoints > 8)
             {
                 introduce.text = "血量上限增加到8点";
             }
             else
             {
-                introduce.text = "血量上限增加到" + num + "点";
+                introduce.text = "血量上限增加到" + bloodPoints + "点";
             }
         }
         ShowChangeImage(1);
     }
     public void SkillColdClick()
     {
-        int num = LevelUpData.Instance.GetTimeLoseNeedGold(index_2);
-        if (StaticData.gold + StaticData.otherGold >= num)
+        int needGold = LevelUpData.Instance.GetTimeLoseNeedGold(skillColdLevel);
+        if (StaticData.gold + StaticData.otherGold >= needGold)
         {
             GetImage(2);
-            if (index_2 > 3)
+            if (skillColdLevel > 3)
             {
-                index_2 = 4;
+                skillColdLevel = 4;
                 button_1[2].interactable = false;
                 btnText[2].text = "满 级";
             }
-            allText[2].text = LevelUpData.Instance.GetTimeLoseNeedGold(index_2 + 1) + "";
-            skillImage[index_2].SetActive(true);
+            allText[2].text = LevelUpData.Instance.GetTimeLoseNeedGold(skillColdLevel + 1) + "";
+            skillImage[skillColdLevel].SetActive(true);
             ShowChangeImage(2);
-            index_2++;
+            skillColdLevel++;
             // Each level adds 0.5. The shown cooldown is 10 - (value + 0.5), e.g. 1.0 shows 8.5s.
             // Below 8 the text is fixed at 7s, and below 7.5 the coin icon is hidden.
             StaticData.allSkillColdTime += 0.5f;
 
-            float num1 = 10 -(StaticData.allSkillColdTime + 0.5f);
-            if(num1 < 8)
+            float coldTime = 10 -(StaticData.allSkillColdTime + 0.5f);
+            if(coldTime < 8)
             {
                 introduce.text = "技能CD时间减少到7s";
-                if(num1 < 7.5f)
+                if(coldTime < 7.5f)
                 {
                     coinImage[2].SetActive(false);
                 }
             }
             else
             {
-                introduce.text = "技能CD时间减少到" + num1 +"s";
+                introduce.text = "技能CD时间减少到" + coldTime +"s";
             }
             StrengthenData.Instance.SaveAllSkillTimeData(StaticData.allSkillColdTime);
-            StrengthenData.Instance.SaveAllindex(2, index_2);
+            StrengthenData.Instance.SaveAllindex(2, skillColdLevel);
             // Paid from otherGold only.
-            StaticData.otherGold -= num;
+            StaticData.otherGold -= needGold;
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
-            Umeng.GA.Buy("skillCold", 1, num);
+            Umeng.GA.Buy("skillCold", 1, needGold);
         }
         else
         {
@@ -407,59 +407,59 @@ public class AttributeUP : MonoBehaviour {
         }
         else
         {
-            float num = 10 - (StaticData.allSkillColdTime + 0.5f);
-            if (num < 8)
+            float coldTime = 10 - (StaticData.allSkillColdTime + 0.5f);
+            if (coldTime < 8)
             {
                 introduce.text = "技能CD时间减少到7s";
             }
             else
             {
-                introduce.text = "技能CD时间减少到" + num + "s";
+                introduce.text = "技能CD时间减少到" + coldTime + "s";
             }
         }
         ShowChangeImage(2);
     }
     public void SkillTackClick()
     {
-        int num = LevelUpData.Instance.GetSkillUpNeedGold(index_3);
-        if (StaticData.gold + StaticData.otherGold >= num)
+        int needGold = LevelUpData.Instance.GetSkillUpNeedGold(skillTackLevel);
+        if (StaticData.gold + StaticData.otherGold >= needGold)
         {
             GetImage(3);
-            if (index_3 > 3)
+            if (skillTackLevel > 3)
             {
-                index_3 = 4;
+                skillTackLevel = 4;
                 button_1[3].interactable = false;
                 btnText[3].text = "满 级";
             }
-            allText[3].text = LevelUpData.Instance.GetSkillUpNeedGold(index_3+1)+"";
-            tackImage[index_3].SetActive(true);
+            allText[3].text = LevelUpData.Instance.GetSkillUpNeedGold(skillTackLevel+1)+"";
+            tackImage[skillTackLevel].SetActive(true);
             ShowChangeImage(3);
             // Skill damage tiers are 1.2, 1.5, 2.0, 2.5 and 3.0. The chain and moving skills are
             // multiplied on every purchase, so they hold the product of all tiers bought.
-            StaticData.allSkillDamage = LevelUpData.Instance.GetSkillUp(index_3);
-            StaticData.chainSkill *= LevelUpData.Instance.GetSkillUp(index_3);
-            StaticData.movingSDlSkill *= LevelUpData.Instance.GetSkillUp(index_3);
+            StaticData.allSkillDamage = LevelUpData.Instance.GetSkillUp(skillTackLevel);
+            StaticData.chainSkill *= LevelUpData.Instance.GetSkillUp(skillTackLevel);
+            StaticData.movingSDlSkill *= LevelUpData.Instance.GetSkillUp(skillTackLevel);
             StrengthenData.Instance.SaveChainSkillData(StaticData.chainSkill);
             StrengthenData.Instance.SaveSkillData(StaticData.movingSDlSkill);
             StrengthenData.Instance.SaveAllDamageData(StaticData.allSkillDamage);
-            // Previews the next tier before index_3 is raised. The >4 branch avoids index 5, which
+            // Previews the next tier before skillTackLevel is raised. The >4 branch avoids index 5, which
             // the five-entry skillUp table does not have.
-            int num1 = index_3 + 1;
-            if (num1 > 4)
+            int nextLevel = skillTackLevel + 1;
+            if (nextLevel > 4)
             {
                 introduce.text = "技能攻击力增加到300%";
                 coinImage[3].SetActive(false);
             }
             else
             {
-                introduce.text = "技能攻击力增加到" + (int)(LevelUpData.Instance.GetSkillUp(num1) * 100f)+"%";
+                introduce.text = "技能攻击力增加到" + (int)(LevelUpData.Instance.GetSkillUp(nextLevel) * 100f)+"%";
             }
-            index_3++;
-            StrengthenData.Instance.SaveAllindex(3, index_3);
+            skillTackLevel++;
+            StrengthenData.Instance.SaveAllindex(3, skillTackLevel);
             // Paid from gold only.
-            StaticData.gold -= num;
+            StaticData.gold -= needGold;
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
-            Umeng.GA.Buy("skillTack", 1, num);
+            Umeng.GA.Buy("skillTack", 1, needGold);
         }
         else
         {
@@ -475,52 +475,52 @@ public class AttributeUP : MonoBehaviour {
         }
         else
         {
-            int num = index_3 + 1;
-            if (num > 4)
+            int nextLevel = skillTackLevel + 1;
+            if (nextLevel > 4)
             {
                 introduce.text = "技能攻击力增加到300%";
             }
             else
             {
-                introduce.text = "技能攻击力增加到" + (int)(LevelUpData.Instance.GetSkillUp(index_3) * 100f)+"%";
+                introduce.text = "技能攻击力增加到" + (int)(LevelUpData.Instance.GetSkillUp(skillTackLevel) * 100f)+"%";
             }
         }
         ShowChangeImage(3);
     }
     public void TheScoreClick()
     {
-        int num = LevelUpData.Instance.GetScoreUpNeedGold(index_4);
-        if (StaticData.gold + StaticData.otherGold >= num)
+        int needGold = LevelUpData.Instance.GetScoreUpNeedGold(scoreLevel);
+        if (StaticData.gold + StaticData.otherGold >= needGold)
         {
             GetImage(4);
-            if (index_4 > 3)
+            if (scoreLevel > 3)
             {
-                index_4 = 4;
+                scoreLevel = 4;
                 button_1[4].interactable = false;
                 btnText[4].text = "满 级";
             }
-            allText[4].text = LevelUpData.Instance.GetScoreUpNeedGold(index_4 + 1)+"";
-            scoreImage[index_4].SetActive(true);
+            allText[4].text = LevelUpData.Instance.GetScoreUpNeedGold(scoreLevel + 1)+"";
+            scoreImage[scoreLevel].SetActive(true);
             ShowChangeImage(4);
             // Uses the same 1.1 to 1.5 table as attack.
-            StaticData.addScore = LevelUpData.Instance.GetHitAndScoreUp(index_4);
+            StaticData.addScore = LevelUpData.Instance.GetHitAndScoreUp(scoreLevel);
             StrengthenData.Instance.SaveAddScoreData(StaticData.addScore);
-            index_4++;
-            int num1 = index_4 + 1;
-            if (num1 > 5)
+            scoreLevel++;
+            int nextLevel = scoreLevel + 1;
+            if (nextLevel > 5)
             {
                 introduce.text = "得分加成增加到150%";
                 coinImage[4].SetActive(false);
             }
             else
             {
-                introduce.text = "得分加成增加到1" + num1 + "0%";
+                introduce.text = "得分加成增加到1" + nextLevel + "0%";
             }
-            StrengthenData.Instance.SaveAllindex(4, index_4);
+            StrengthenData.Instance.SaveAllindex(4, scoreLevel);
             // Paid from gold only.
-            StaticData.gold -= num;
+            StaticData.gold -= needGold;
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
-            Umeng.GA.Buy("scodeAdd", 1, num);
+            Umeng.GA.Buy("scodeAdd", 1, needGold);
         }
         else
         {
@@ -536,14 +536,14 @@ public class AttributeUP : MonoBehaviour {
         }
         else
         {
-            int num = index_4 + 1;
-            if (num > 5)
+            int nextLevel = scoreLevel + 1;
+            if (nextLevel > 5)
             {
                 introduce.text = "得分加成增加到150%";
             }
             else
             {
-                introduce.text = "得分加成增加到1" + num + "0%";
+                introduce.text = "得分加成增加到1" + nextLevel + "0%";
             }
         }
         ShowChangeImage(4);
@@ -553,35 +553,35 @@ public class AttributeUP : MonoBehaviour {
     /// </summary>
     private void CoinNotShow()
     {
-        if (index > 4)
+        if (weaponLevel > 4)
         {
             coinImage[0].SetActive(false);
             btnText[0].text = "满 级";
         }
-        if (index_1 > 4)
+        if (bloodLevel > 4)
         {
             coinImage[1].SetActive(false);
             btnText[1].text = "满 级";
         }
-        if (index_2 > 4)
+        if (skillColdLevel > 4)
         {
             coinImage[2].SetActive(false);
             btnText[2].text = "满 级";
         }
-        if (index_3 > 4)
+        if (skillTackLevel > 4)
         {
             coinImage[3].SetActive(false);
             btnText[3].text = "满 级";
         }
-        if (index_4 > 4)
+        if (scoreLevel > 4)
         {
             coinImage[4].SetActive(false);
             btnText[4].text = "满 级";
         }
     }
-    private void GetImage(int num)
+    private void GetImage(int slot)
     {
-        info.sprite = allSprite[num];
+        info.sprite = allSprite[slot];
     }
     public void SetLevelClose()
     {
@@ -621,15 +621,15 @@ public class AttributeUP : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Exactly one detail highlight is active at a time. num must be below changeImage.Length.
+    /// Exactly one detail highlight is active at a time. slot must be below changeImage.Length.
     /// </summary>
-    private void ShowChangeImage(int num)
+    private void ShowChangeImage(int slot)
     {
         for (int i = 0; i < changeImage.Length; i++)
         {
             changeImage[i].SetActive(false);
         }
-        changeImage[num].SetActive(true);
+        changeImage[slot].SetActive(true);
     }
     private void OtherNotUseData(int num,int num1)
     {

@@ -147,8 +147,8 @@ public class StrengthenData{//数据操作类
     {
         PlayerPrefs.SetFloat("allSkillColdTime", allSkillTime);
     }
-   public void SaveAllindex(int index,int num){
-        PlayerPrefs.SetInt("indexNum"+index, num);
+   public void SaveAllindex(int index,int level){
+        PlayerPrefs.SetInt("indexNum"+index, level);
     }
     
 }
