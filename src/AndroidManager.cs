@@ -672,9 +672,9 @@ public class AndroidManager : MonoBehaviour {
                     FuHuo.SetActive(false);
                     Debug.Log("复活成功");
                     Time.timeScale = 1;
-                    float num = StaticData.lifeBoold / 100f;
+                    float health = StaticData.lifeBoold / 100f;
                     Debug.Log(1);
-                    HeroController.Instance.HeroHealth.Revive(num, num, 0);
+                    HeroController.Instance.HeroHealth.Revive(health, health, 0);
                     Debug.Log(2);
                     GameController.Instance.CurrentGamePhase = GamePhase.Playing;
                     Debug.Log(3);

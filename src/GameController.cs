@@ -1433,10 +1433,10 @@ public class GameController : MonoBehaviour {
             float lineHeight = 7.5f * 2;
             int maxCharsPerLine = 30;
 
-            int lines_ = Mathf.CeilToInt((float)text.Length / maxCharsPerLine);
+            int lines = Mathf.CeilToInt((float)text.Length / maxCharsPerLine);
 
             float tipWidth = 0;
-            if (lines_ > 1)
+            if (lines > 1)
             {
                 // if we need more than one line for the text, let it fill to the max
                 tipWidth = letterWidth * maxCharsPerLine + paddingLeftRight;
@@ -1454,7 +1454,7 @@ public class GameController : MonoBehaviour {
             }
 
             // Results into: lineHeight * amount of lines + constPaddingLowerAndText
-            float tipHeight = lines_ * lineHeight + constPaddingLowerAndText;
+            float tipHeight = lines * lineHeight + constPaddingLowerAndText;
             unicornBubbleTxt.text = text;
             unicornBubble.GetComponent<RectTransform>().sizeDelta = new Vector2(tipWidth, tipHeight);
 

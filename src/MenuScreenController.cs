@@ -1308,17 +1308,17 @@ public class MenuScreenController : SceneController
         // mode "local" also stops the scroll handler from requesting server pages.
         mode = "local";
         
-        List<int> Scores = HighScoreService.Instance.GetLocalHighScores();
+        List<int> scores = HighScoreService.Instance.GetLocalHighScores();
         // This sorts descending. The comparer negates CompareTo, so the highest local score is
         // rank 1.
-        Scores.Sort((a, b) => -1 * a.CompareTo(b));
-        for (int i = 0; i < Scores.Count; i++)
+        scores.Sort((a, b) => -1 * a.CompareTo(b));
+        for (int i = 0; i < scores.Count; i++)
         {
             GameObject scoreRow = Instantiate(highScoreRowPrefab);
             HighScoreRow highScoreRowController = scoreRow.GetComponent<HighScoreRow>();
             highScoreRowController.rankTxt.text = currentScoreRow + "";
             highScoreRowController.aliasTxt.text = ApplicationModel.UserInfo.Alias;
-            highScoreRowController.pointsTxt.text = Scores[i] + "";
+            highScoreRowController.pointsTxt.text = scores[i] + "";
             scoreRow.transform.SetParent(highScoreTableContainer.transform);
             scoreRow.transform.localScale = Vector2.one;
 

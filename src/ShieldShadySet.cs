@@ -19,9 +19,9 @@ public class ShieldShadySet : MonoBehaviour {
     public Sprite image;
     private float time= 5f;
     private Image shady;
-    private Text num;
+    private Text numberText;
     private Button btn;
-    private float time_1;
+    private float elapsedTime;
     private bool isClick;
     private List<GameObject> shieldList;
     private bool isShieldBuild = false;
@@ -36,7 +36,7 @@ public class ShieldShadySet : MonoBehaviour {
     public static bool isShieldShow = false;
     void Start () {
         shady = transform.Find("shady").GetComponent<Image>();
-        num = transform.Find("number").GetComponent<Text>();
+        numberText = transform.Find("number").GetComponent<Text>();
         btn = gameObject.GetComponent<Button>();
         shieldList = new List<GameObject>();
         isShieldShow = false;
@@ -47,11 +47,11 @@ public class ShieldShadySet : MonoBehaviour {
         // The shown count is shieldNumber - 8, e.g. 11 shows 3. Anything below 8 shows 0.
         if (StaticData.shieldNumber < 8)
         {
-            num.text = "0";
+            numberText.text = "0";
         }
         else
         {
-            num.text = (StaticData.shieldNumber - 8) + "";
+            numberText.text = (StaticData.shieldNumber - 8) + "";
         }
         // The shield follows the hero every frame while it exists.
         if (isShieldBuild) {
@@ -86,10 +86,10 @@ public class ShieldShadySet : MonoBehaviour {
         // Decrements before the check. If the result is below 8 the press spends nothing: CJLB
         // opens, the game pauses and the saved count is reset to 8.
         --StaticData.shieldNumber;
-        num.text = (StaticData.shieldNumber - 8)+ "";
+        numberText.text = (StaticData.shieldNumber - 8)+ "";
         if (StaticData.shieldNumber < 8)
         {
-            num.text = "0";
+            numberText.text = "0";
             CJLB.SetActive(true);
             PauseUI.SetActive(false);
             Time.timeScale = 0;
@@ -98,10 +98,10 @@ public class ShieldShadySet : MonoBehaviour {
         }
         else
         {
-            GameObject windows_1 = Instantiate(windows);
-            windows_1.GetComponent<ItemPickup>().itemIcon.sprite = image;
-            windows_1.GetComponent<ItemPickup>().itemName.text = "彩虹护盾";
-            windows_1.GetComponent<ItemPickup>().itemText.text = "喔，我的独角兽，我现在无敌了";
+            GameObject pickup = Instantiate(windows);
+            pickup.GetComponent<ItemPickup>().itemIcon.sprite = image;
+            pickup.GetComponent<ItemPickup>().itemName.text = "彩虹护盾";
+            pickup.GetComponent<ItemPickup>().itemText.text = "喔，我的独角兽，我现在无敌了";
             StrengthenData.Instance.SaveShieldNumData(StaticData.shieldNumber);
             isShieldBuild = true;
             isShieldShow = true;
@@ -150,12 +150,12 @@ public class ShieldShadySet : MonoBehaviour {
         else if (isClick)
         {
             btn.interactable = false;
-            time_1 += Time.deltaTime;
-            shady.fillAmount = (time - time_1) / time;
-            if (time_1 > time)
+            elapsedTime += Time.deltaTime;
+            shady.fillAmount = (time - elapsedTime) / time;
+            if (elapsedTime > time)
             {
 
-                time_1 = 0;
+                elapsedTime = 0;
                 isClick = false;
                 btn.interactable = true;
             }

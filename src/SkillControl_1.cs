@@ -13,11 +13,11 @@ public class SkillControl_1 : TimedItem {
 	public GameObject CZLB;
 	public Sprite image;
 	Image shady;
-	Text num;
+	Text numberText;
 	Button btn;
 
 	float time = 3;
-	float time_1;
+	float elapsedTime;
 	bool isClick;
 
 	public Sprite[] btnSprite;
@@ -54,7 +54,7 @@ public class SkillControl_1 : TimedItem {
 
 	void Start() {
 		shady = transform.Find("Image_1").GetComponent<Image>();
-		num = transform.Find("Text_1").GetComponent<Text>();
+		numberText = transform.Find("Text_1").GetComponent<Text>();
 		btn = gameObject.GetComponent<Button>();
 		Prepare();
 	}
@@ -67,9 +67,9 @@ public class SkillControl_1 : TimedItem {
 	public void OnClick() {
 		isClick = true;
 		StaticData.chainNumber--;
-		num.text = (StaticData.chainNumber - 3).ToString();
+		numberText.text = (StaticData.chainNumber - 3).ToString();
 		if (StaticData.chainNumber < 3) {
-			num.text = "0";
+			numberText.text = "0";
 			StrengthenData.Instance.SaveChainNumData(3);
 			CZLB.SetActive(true);
 			PauseUI.SetActive(false);
@@ -78,10 +78,10 @@ public class SkillControl_1 : TimedItem {
 		} else {
 			StrengthenData.Instance.SaveChainNumData(StaticData.chainNumber);
 			TriggerUltimate();
-			GameObject prefa = Instantiate(windows);
-			prefa.GetComponent<ItemPickup>().itemIcon.sprite = image;
-			prefa.GetComponent<ItemPickup>().itemName.text = "超级闪电链";
-			prefa.GetComponent<ItemPickup>().itemText.text = "特斯拉将以你为荣";
+			GameObject pickup = Instantiate(windows);
+			pickup.GetComponent<ItemPickup>().itemIcon.sprite = image;
+			pickup.GetComponent<ItemPickup>().itemName.text = "超级闪电链";
+			pickup.GetComponent<ItemPickup>().itemText.text = "特斯拉将以你为荣";
 			StopCoroutine("ChainLightningStop");
 			StartCoroutine("ChainLightningStop");
 			Umeng.GA.Use("useChain", 1, 0);
@@ -108,10 +108,10 @@ public class SkillControl_1 : TimedItem {
 		} else {
 			if (isClick) {
 				btn.interactable = false;
-				time_1 += Time.deltaTime;
-				shady.fillAmount = (time - time_1) / time;
-				if (time_1 > time) {
-					time_1 = 0;
+				elapsedTime += Time.deltaTime;
+				shady.fillAmount = (time - elapsedTime) / time;
+				if (elapsedTime > time) {
+					elapsedTime = 0;
 					isClick = false;
 					btn.interactable = true;
 				}
@@ -197,9 +197,9 @@ public class SkillControl_1 : TimedItem {
 		ShadyTime();
 		FrameCycleAnimation();
 		if (StaticData.chainNumber < 3) {
-			num.text = "0";
+			numberText.text = "0";
 		} else {
-			num.text = (StaticData.chainNumber - 3).ToString();
+			numberText.text = (StaticData.chainNumber - 3).ToString();
 		}
 
 		if (HeroShoot.shoot == GameShooting.Stop) {

@@ -15,11 +15,11 @@ public class SkillControl_2 : TimedItem {
 	public Sprite image;
 
 	Image shady;
-	Text num;
+	Text numberText;
 	Button btn;
 
 	float time = 3;
-	float time_1;
+	float elapsedTime;
 	bool isClick;
 
 	public Sprite[] btnSprite;
@@ -59,7 +59,7 @@ public class SkillControl_2 : TimedItem {
 
 	void Start() {
 		shady = transform.Find("skiilshady").GetComponent<Image>();
-		num = transform.Find("textnum").GetComponent<Text>();
+		numberText = transform.Find("textnum").GetComponent<Text>();
 		btn = gameObject.GetComponent<Button>();
 		Prepare();
 	}
@@ -71,9 +71,9 @@ public class SkillControl_2 : TimedItem {
 	public void OnClick() {
 		isClick = true;
 		StaticData.movingSdlNumber--;
-		num.text = (StaticData.movingSdlNumber - 18).ToString();
+		numberText.text = (StaticData.movingSdlNumber - 18).ToString();
 		if (StaticData.movingSdlNumber < 18) {
-			num.text = "0";
+			numberText.text = "0";
 			disableTime = -1;
 			CZLB.SetActive(true);
 			print(shop);
@@ -91,10 +91,10 @@ public class SkillControl_2 : TimedItem {
 			disableTime = 4;
 			StopCoroutine("Stop");
 			StartCoroutine("Stop");
-			GameObject prefa = Instantiate(windows);
-			prefa.GetComponent<ItemPickup>().itemIcon.sprite = image;
-			prefa.GetComponent<ItemPickup>().itemName.text = "超能激光";
-			prefa.GetComponent<ItemPickup>().itemText.text = "感谢彩虹独角兽研究实验室";
+			GameObject pickup = Instantiate(windows);
+			pickup.GetComponent<ItemPickup>().itemIcon.sprite = image;
+			pickup.GetComponent<ItemPickup>().itemName.text = "超能激光";
+			pickup.GetComponent<ItemPickup>().itemText.text = "感谢彩虹独角兽研究实验室";
 			Umeng.GA.Use("movingSdl", 1, 0);
 		}
 	}
@@ -105,10 +105,10 @@ public class SkillControl_2 : TimedItem {
 		} else {
 			if (isClick) {
 				btn.interactable = false;
-				time_1 += Time.deltaTime;
-				shady.fillAmount = (time - time_1) / time;
-				if (time_1 > time) {
-					time_1 = 0;
+				elapsedTime += Time.deltaTime;
+				shady.fillAmount = (time - elapsedTime) / time;
+				if (elapsedTime > time) {
+					elapsedTime = 0;
 					isClick = false;
 					btn.interactable = true;
 				}
@@ -169,38 +169,38 @@ public class SkillControl_2 : TimedItem {
 		overlayPrefab.CreatePool(30);
 		// Spawn the lasers
 		float interval = GameController.MaximumScreen.y * 2f * 0.66f / 6;
-		GameObject laser, setection, light;
-		Vector2 vector = new Vector2(0.5f, 0.5f);
-		float ins = -0.2f;
-		float sceenP = GameController.MaximumScreen.y;
+		GameObject laser, start, light;
+		Vector2 scale = new Vector2(0.5f, 0.5f);
+		float offset = -0.2f;
+		float screenTop = GameController.MaximumScreen.y;
 		for (int i = 0; i < 6; i++) {
 			Vector2 pos;
 			float angle;
 			if (i % 2 == 0) {
 				angle = 90;
-				pos = new Vector3(GameController.MaximumScreen.x, sceenP - i * interval + ins);
+				pos = new Vector3(GameController.MaximumScreen.x, screenTop - i * interval + offset);
 			} else {
 				angle = -90;
-				pos = new Vector3(-GameController.MaximumScreen.x, sceenP - i * interval + ins);
+				pos = new Vector3(-GameController.MaximumScreen.x, screenTop - i * interval + offset);
 			}
 			// Create the laser
 			laser = Instantiate(laserPrefab, pos, Quaternion.Euler(0, 0, angle));
-			laser.transform.localScale = vector;
+			laser.transform.localScale = scale;
 			laser.SetActive(false);
 			// Create the light
 			light = Instantiate(lightPrefab, pos, Quaternion.Euler(0, 0, angle));
 			light.SetActive(false);
-			light.transform.localScale = vector;
+			light.transform.localScale = scale;
 			// Create the start particles
-			Vector2 hehualas;
+			Vector2 startPos;
 			if (i % 2 == 0) {
-				hehualas = new Vector2(GameController.MaximumScreen.x, pos.y);
+				startPos = new Vector2(GameController.MaximumScreen.x, pos.y);
 			} else {
-				hehualas = new Vector2(-GameController.MaximumScreen.x, pos.y);
+				startPos = new Vector2(-GameController.MaximumScreen.x, pos.y);
 			}
-			setection = Instantiate(startPrefab, hehualas, Quaternion.identity);
-			setection.SetActive(false);
-			Starts.Add(setection);
+			start = Instantiate(startPrefab, startPos, Quaternion.identity);
+			start.SetActive(false);
+			Starts.Add(start);
 			Lights.Add(light);
 			Lasers.Add(laser);
 		}
@@ -222,9 +222,9 @@ public class SkillControl_2 : TimedItem {
 		base.Update();
 		ShadyTime();
 		if (StaticData.movingSdlNumber < 18) {
-			num.text = "0";
+			numberText.text = "0";
 		} else {
-			num.text = (StaticData.movingSdlNumber - 18).ToString();
+			numberText.text = (StaticData.movingSdlNumber - 18).ToString();
 		}
 		FrameCycleAnimation();
 

@@ -50,10 +50,10 @@ public class StartGameBuyProps : MonoBehaviour{
             StaticData.gold -= needGold[0];
             // Adding and then removing 121 cancels out, so the net effect is stored count + 1. For
             // example, 2 becomes 3.
-            int num = PlayerPrefs.GetInt("scoreCount") + 121;
-            num++;
-            PlayerPrefs.SetInt("scoreCount", num - 121);
-            scoreNum.text = (num-121).ToString();
+            int count = PlayerPrefs.GetInt("scoreCount") + 121;
+            count++;
+            PlayerPrefs.SetInt("scoreCount", count - 121);
+            scoreNum.text = (count-121).ToString();
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
             Umeng.GA.Buy("scode", 1, needGold[0]);
         }
@@ -67,10 +67,10 @@ public class StartGameBuyProps : MonoBehaviour{
         if (StaticData.gold + StaticData.otherGold >= needGold[1])
         {
             StaticData.otherGold -= needGold[1];
-            int num = PlayerPrefs.GetInt("randomCount") + 21;
-            num++;
-            PlayerPrefs.SetInt("randomCount", num - 21);
-            randomFoodNum.text = (num - 21).ToString();
+            int count = PlayerPrefs.GetInt("randomCount") + 21;
+            count++;
+            PlayerPrefs.SetInt("randomCount", count - 21);
+            randomFoodNum.text = (count - 21).ToString();
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
             Umeng.GA.Buy("randomFood", 1, needGold[1]);
         }
@@ -87,11 +87,11 @@ public class StartGameBuyProps : MonoBehaviour{
             StaticData.gold -= needGold[2];
             // KingOfFrightNum is folded into the saved kingCount and then is 0. For example,
             // kingCount 2 and KingOfFrightNum 3 save 6.
-            int num = PlayerPrefs.GetInt("kingCount") + PlayerPrefs.GetInt("KingOfFrightNum") + 34;
-            num++;
-            PlayerPrefs.SetInt("kingCount", num - 34);
+            int count = PlayerPrefs.GetInt("kingCount") + PlayerPrefs.GetInt("KingOfFrightNum") + 34;
+            count++;
+            PlayerPrefs.SetInt("kingCount", count - 34);
             PlayerPrefs.SetInt("KingOfFrightNum", 0);
-            kingNum.text = (num -34).ToString();
+            kingNum.text = (count -34).ToString();
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
             Umeng.GA.Buy("kingOfFright", 1, needGold[2]);
         }
@@ -106,10 +106,10 @@ public class StartGameBuyProps : MonoBehaviour{
         if (StaticData.gold + StaticData.otherGold >= needGold[3])
         {
             StaticData.otherGold -= needGold[3];
-            int num = PlayerPrefs.GetInt("armoredCount") + 68;
-            num++;
-            PlayerPrefs.SetInt("armoredCount", num - 68);
-            ArmoredNum.text = (num - 68).ToString();
+            int count = PlayerPrefs.GetInt("armoredCount") + 68;
+            count++;
+            PlayerPrefs.SetInt("armoredCount", count - 68);
+            ArmoredNum.text = (count - 68).ToString();
             StrengthenData.Instance.SaveGoldData(StaticData.gold + StaticData.otherGold);
             Umeng.GA.Buy("bodyArmor", 1, needGold[3]);
         }
