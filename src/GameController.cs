@@ -190,9 +190,9 @@ public class GameController : MonoBehaviour {
     public Text tipsText;
     public GameObject guide;
     public GameObject _shop;
-    private string level;
-    private int level_1 = 1;
-    private int level_2 = 1;
+    private string levelName;
+    private int levelGroup = 1;
+    private int levelInGroup = 1;
 
 
 	void Awake(){
@@ -300,8 +300,8 @@ public class GameController : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        level = "level" + level_1 + "-" + level_2;
-		Umeng.GA.StartLevel (level);
+        levelName = "level" + levelGroup + "-" + levelInGroup;
+		Umeng.GA.StartLevel (levelName);
 
         Time.timeScale = 1;
         CurrentGamePhase = GamePhase.TauntScene;
@@ -613,18 +613,18 @@ public class GameController : MonoBehaviour {
 			HeroShoot.shoot = GameShooting.Stop;
             Debug.Log("---------------------------------------BOSS被打死啦----------------------------------");
 
-			Umeng.GA.FinishLevel (level);
+			Umeng.GA.FinishLevel (levelName);
 
-			// The analytics name counts levels in groups: level_2 wraps when it reaches a multiple
+			// The analytics name counts levels in groups: levelInGroup wraps when it reaches a multiple
 			// of 6, so names run 1-1 to 1-5 and then 2-1.
-			level_2 ++;
-			if (level_2 % 6 == 0) {
+			levelInGroup ++;
+			if (levelInGroup % 6 == 0) {
                 Debug.Log ("BO");
-				level_1 ++;
-                level_2 = 1;
+				levelGroup ++;
+                levelInGroup = 1;
 			}
-			level = "level" + level_1 + "-" + level_2;
-			Umeng.GA.StartLevel (level);
+			levelName = "level" + levelGroup + "-" + levelInGroup;
+			Umeng.GA.StartLevel (levelName);
 
 			GenerateNextLevel();
 		}
@@ -1259,8 +1259,8 @@ public class GameController : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         if (HeroDie.heroIsDead) {
-			level = "level" + level_1 + "-" + level_2;
-			Umeng.GA.FailLevel (level);
+			levelName = "level" + levelGroup + "-" + levelInGroup;
+			Umeng.GA.FailLevel (levelName);
 			HeroDie.heroIsDead = false;
 		}
 
